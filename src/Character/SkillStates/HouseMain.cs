@@ -1,0 +1,81 @@
+using UnityEngine;
+using EntityStates;
+using RoR2;
+using HouseMod.Modules.Components;
+using UnityEngine.AddressableAssets;
+using HouseMod.Modules;
+using HouseMod.Modules.BaseStates;
+using EntityStates.Huntress.Weapon;
+using UnityEngine.Networking;
+using KingKombatArena;
+using static RoR2.CameraTargetParams;
+using Rewired.Utils;
+
+namespace HouseMod.SkillStates
+{
+    public class HouseMain : GenericCharacterMain
+    {
+        Animator animator;
+        private HouseController houseController;
+        protected EntityStateMachine weaponStateMachine;
+
+        public LocalUser localUser;
+
+        public override void OnEnter()
+        {
+            base.OnEnter();
+
+            this.animator = base.GetModelAnimator();
+            this.houseController = base.GetComponent<HouseController>();
+            localUser = LocalUserManager.readOnlyLocalUsersList[0];
+
+            foreach (EntityStateMachine i in base.gameObject.GetComponents<EntityStateMachine>())
+            {
+                if (i)
+                {
+                    if (i.customName == "Weapon")
+                    {
+                        weaponStateMachine = i;
+                    }
+                }
+            }
+        }
+
+        public override void Update()
+        {
+            if(base.isAuthority && !localUser.isUIFocused)
+            {
+                if (Input.GetKeyDown(Config.CardSlot1.Value.MainKey))
+                {
+                    base.skillLocator.secondary.ExecuteIfReady();
+                    return;
+                }
+                if (Input.GetKeyDown(Config.CardSlot2.Value.MainKey))
+                {
+                    base.skillLocator.utility.ExecuteIfReady();
+                    return;
+                }
+                if (Input.GetKeyDown(Config.CardSlot3.Value.MainKey))
+                {
+                    base.skillLocator.special.ExecuteIfReady();
+                    return;
+                }
+            }
+            base.Update();
+        }
+
+        public override void FixedUpdate()
+        {
+            base.FixedUpdate();
+
+            if (animator)
+            {
+                float isGrounded = 1f;
+                if (animator.GetBool("isGrounded"))
+                    isGrounded = 0f;
+                animator.SetFloat("inAir", isGrounded);
+                animator.SetBool("inCombat", !characterBody.outOfCombat || !characterBody.outOfDanger);
+            }
+        }
+    }
+}
