@@ -4,7 +4,6 @@ using RoR2;
 using HouseMod.Modules.Components;
 using UnityEngine.AddressableAssets;
 using HouseMod.Modules;
-using HouseMod.Modules.BaseStates;
 using EntityStates.Huntress.Weapon;
 using UnityEngine.Networking;
 using KingKombatArena;

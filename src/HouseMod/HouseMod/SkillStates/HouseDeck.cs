@@ -5,7 +5,6 @@ using HouseMod.SkillStates.House;
 using HouseMod.SkillStates.House.Cards;
 using EntityStates;
 using HouseMod.Modules;
-using HouseMod.Components;
 using UnityEngine;
 
 namespace HouseMod.SkillStates.House.TheGame

@@ -12,6 +12,8 @@ namespace HouseMod.SkillStates.House.TheGame
     {
         public static string prefix = Main.DEVELOPER_PREFIX + "_HOUSE_";
 
+        public enum ShotEnum { Empty, Standard, Piercing, Buck, Double, Snake, Blank, Mystery, Ace }
+
         public static HouseShot[] shots = new HouseShot[]
         {
             new HouseShot

@@ -45,7 +45,7 @@ namespace HouseMod.SkillStates.House
 
         public List<int> gameDeck;
 
-        public List<int> gameDeckDiscardPile;
+        public List<int> gameDeckDiscardPile = new List<int>();
 
         public float MissileInterval = 0;
 

@@ -1,6 +1,5 @@
 using EntityStates;
 using EntityStates.Commando;
-using HouseMod.Modules.Characters;
 using HouseMod.SkillStates.House;
 using HouseMod.SkillStates.House.TheGame;
 using R2API;

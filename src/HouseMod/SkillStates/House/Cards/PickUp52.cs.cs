@@ -1,5 +1,4 @@
 using HouseMod.Modules;
-using HouseMod.Modules.BaseStates;
 using HouseMod.SkillStates.House.TheGame;
 using RoR2;
 using UnityEngine;

@@ -421,7 +421,7 @@ namespace HouseMod.SkillStates.House.Cards
             string bodyName = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length - 1)].bodyPrefab.name;
             Debug.Log("[HouseMessage] transforming to: " + bodyName);
             characterBody.master.TransformBody(bodyName);
-            characterBody.master.bodyPrefab = Survivors.House.characterPrefab;
+            characterBody.master.bodyPrefab = Modules.Survivors.House.characterPrefab;
 
             PolymorphBuffComponent pbc = characterBody.master.gameObject.AddComponent<PolymorphBuffComponent>();
             pbc.master = characterBody.master;

@@ -1,7 +1,6 @@
 using System;
 using EntityStates;
 using EntityStates.Huntress;
-using HouseMod.Content.Buffs;
 using HouseMod.Modules;
 using HouseMod.Modules.Survivors;
 using UnityEngine;
@@ -12,7 +11,6 @@ using EntityStates.Commando;
 using KinematicCharacterController;
 using UnityEngine.AddressableAssets;
 using EntityStates.VagrantMonster;
-using HouseMod.Modules.Weapons;
 
 namespace HouseMod.SkillStates.House.TheGame 
 {

@@ -2,7 +2,6 @@ using EntityStates;
 using EntityStates.Commando;
 using EntityStates.Commando.CommandoWeapon;
 using EntityStates.Huntress;
-using HouseMod.Content.Buffs;
 using HouseMod.Modules;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

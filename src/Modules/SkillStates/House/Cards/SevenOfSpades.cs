@@ -4,7 +4,6 @@ using RoR2;
 using UnityEngine;
 using HouseMod.SkillStates.House.TheGame;
 using static RoR2.RoR2Content.Buffs;
-using HouseMod.SkillStates.BaseStates;
 
 
 namespace HouseMod.SkillStates.House.Cards

@@ -1,5 +1,4 @@
 using System;
-using HouseMod.Modules.BaseStates;
 using HouseMod.SkillStates.House.TheGame;
 using HouseMod.Modules;
 using RoR2;

@@ -1,4 +1,3 @@
-using HouseMod.Modules.BaseStates;
 using HouseMod.SkillStates.House.TheGame;
 using HouseMod.Modules;
 using RoR2;

@@ -1,4 +1,3 @@
-using HouseMod.Modules.BaseStates;
 using HouseMod.Modules;
 using HouseMod.SkillStates.House.TheGame;
 using RoR2;

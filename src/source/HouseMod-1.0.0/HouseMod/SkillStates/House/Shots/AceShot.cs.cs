@@ -1,7 +1,6 @@
 using EntityStates;
 using EntityStates.Commando.CommandoWeapon;
 using HouseMod.Modules;
-using HouseMod.Modules.BaseStates;
 using HouseMod.SkillStates.House.TheGame;
 using RoR2;
 using RoR2.Projectile;

@@ -1,6 +1,5 @@
 using EntityStates;
 using EntityStates.Commando.CommandoWeapon;
-using HouseMod.Modules.BaseStates;
 using HouseMod.SkillStates.House.TheGame;
 using RoR2;
 using RoR2.Projectile;

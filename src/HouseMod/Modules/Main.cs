@@ -1,0 +1,7 @@
+namespace HouseMod.Modules
+{
+    internal static class Main
+    {
+        public const string DEVELOPER_PREFIX = HousePlugin.developerPrefix;
+    }
+}

@@ -1,0 +1,32 @@
+using HouseMod.Modules;
+using HouseMod.SkillStates.House.TheGame;
+using RoR2;
+using UnityEngine.Networking;
+
+namespace HouseMod.SkillStates.House.Cards
+{
+    internal class TheMoon : BaseCardSkill
+    {
+        public override void OnEnter()
+        {
+            cardTypeActivationVFX = Assets.NeutralCardActivation;
+            cardSweepVFX = Assets.CardSweepNeutral;
+            cardActivationVFX = Assets.VFXcardWildCard;
+            cardActivationSFX = "House_Shuffle";
+
+            HousePassiveManager manager = GetComponent<HousePassiveManager>();
+            if (!isCombo && isAuthority && manager)
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    if (i != manager.lastCardUsed && !HouseCardDefs.cards[manager.handCards[i]].indestructible)
+                    {
+                        manager.handCards[i] = 0; //a Null card is etherial, so it leaves the hand without reaching the discard pile
+                    }
+                }
+            }
+
+            base.OnEnter();
+        }
+    }
+}

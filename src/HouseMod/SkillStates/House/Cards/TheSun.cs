@@ -1,0 +1,33 @@
+using HouseMod.Modules;
+using HouseMod.SkillStates.House.TheGame;
+using RoR2;
+using UnityEngine.Networking;
+
+namespace HouseMod.SkillStates.House.Cards
+{
+    internal class TheSun : BaseCardSkill
+    {
+        public override void OnEnter()
+        {
+            cardTypeActivationVFX = Assets.NeutralCardActivation;
+            cardSweepVFX = Assets.CardSweepNeutral;
+            cardActivationVFX = Assets.VFXcardWildCard;
+            cardActivationSFX = "House_Shuffle";
+
+            HousePassiveManager manager = GetComponent<HousePassiveManager>();
+            if (!isCombo && isAuthority && manager)
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    int card = manager.handCards[i];
+                    if (i != manager.lastCardUsed && !HouseCardDefs.cards[card].indestructible)
+                    {
+                        manager.gameDeck.Add(card);
+                    }
+                }
+            }
+
+            base.OnEnter();
+        }
+    }
+}
