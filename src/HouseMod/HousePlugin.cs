@@ -163,6 +163,11 @@ namespace HouseMod
                     self.attackSpeed += 0.05f * count;
                     self.armor -= Mathf.Floor(1.25f * count);
                 }
+                self.armor += self.GetBuffCount(Buffs.ArmorUp) - self.GetBuffCount(Buffs.ArmorDown);
+                self.attackSpeed *= (1 + 0.01f * self.GetBuffCount(Buffs.ASUp)) / (1 + 0.01f * self.GetBuffCount(Buffs.ASDown));
+                self.damage *= (1 + 0.01f * self.GetBuffCount(Buffs.DamageUp)) / (1 + 0.01f * self.GetBuffCount(Buffs.DamageDown));
+                self.moveSpeed *= (1 + 0.01f * self.GetBuffCount(Buffs.MSUp)) / (1 + 0.01f * self.GetBuffCount(Buffs.MSDown));
+                self.regen += 0.1f * (self.GetBuffCount(Buffs.RegenUp) - self.GetBuffCount(Buffs.RegenDown));
                 if (self.HasBuff(Buffs.TabulaRasa))
                 {
                     self.damage = self.baseDamage;

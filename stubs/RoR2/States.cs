@@ -55,7 +55,7 @@ namespace EntityStates
         public virtual void Update() { age += Time.deltaTime; }
         public virtual void OnSerialize(NetworkWriter writer) { }
         public virtual void OnDeserialize(NetworkReader reader) { }
-        public virtual InterruptPriority GetMinimumInterruptPriority() => InterruptPriority.Skill;
+        public virtual InterruptPriority GetMinimumInterruptPriority() => InterruptPriority.Any;
 
         public Transform GetModelTransform() => modelLocator ? modelLocator.modelTransform : null;
         public Animator GetModelAnimator() { var t = GetModelTransform(); return t ? t.GetComponent<Animator>() : null; }

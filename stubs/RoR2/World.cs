@@ -441,7 +441,7 @@ namespace RoR2.CharacterAI
     {
         public CharacterMaster master => GetComponent<CharacterMaster>();
         public float thinkInterval = 0.5f;
-        private float timer;
+        private float timer = 1f; //a spawned monster takes a moment before it acts
         private void FixedUpdate()
         {
             timer -= Time.fixedDeltaTime;
