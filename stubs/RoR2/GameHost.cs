@@ -17,6 +17,7 @@ namespace RoR2
         public static HUD hud;
         public static CharacterMaster player;
         private static GameObject runObject, stageObject;
+        private static HashSet<GameObject> persistent = new HashSet<GameObject>();
 
         /// <summary>Marks the other mods installed, loads the plug-in as BepInEx does and assigns the content packs.</summary>
         public static T LoadPlugin<T>(IEnumerable<string> installedModGuids) where T : BaseUnityPlugin
@@ -42,7 +43,15 @@ namespace RoR2
         {
             Loadout.variants.Clear();
             foreach (var pair in loadout) Loadout.variants[pair.Key] = pair.Value;
+            if (runObject)
+            {
+                foreach (var g in Engine.AllGameObjects().Where(g => !g.transform.parent && (!persistent.Contains(g) || g == runObject))) Object.Destroy(g);
+                player = null;
+                stageObject = null;
+            }
+            persistent = new HashSet<GameObject>(Engine.AllGameObjects().Where(g => !g.transform.parent));
             runObject = new GameObject("Run");
+            persistent.Add(runObject);
             runObject.AddComponent<Run>();
             runObject.AddComponent<RunArtifactManager>();
             runObject.AddComponent<DirectorCore>();
@@ -57,13 +66,10 @@ namespace RoR2
             if (stageObject)
             {
                 Run.instance.stageClearCount++;
-                foreach (var m in CharacterMaster.readOnlyInstancesList.ToArray())
-                {
-                    if (m.playerCharacterMasterController) { var b = m.GetBody(); if (b) Object.Destroy(b.gameObject); }
-                    else if (!m.minionOwnership.ownerMaster) Object.Destroy(m.gameObject);
-                }
-                Object.Destroy(stageObject);
-                Object.Destroy(hud.gameObject);
+                var kept = new HashSet<GameObject>(persistent);
+                foreach (var m in CharacterMaster.readOnlyInstancesList)
+                    if (m.playerCharacterMasterController || (m.minionOwnership.ownerMaster && m.minionOwnership.ownerMaster.playerCharacterMasterController)) kept.Add(m.gameObject);
+                foreach (var g in Engine.AllGameObjects().Where(g => !g.transform.parent && !kept.Contains(g))) Object.Destroy(g);
             }
             stageObject = new GameObject("Stage");
             stageObject.AddComponent<SceneInfo>().sceneDef = scene;
@@ -71,6 +77,7 @@ namespace RoR2
             stage.sceneDef = scene;
             stage.entryDifficultyCoefficient = Run.instance.difficultyCoefficient;
             hud = new GameObject("HUDSimple").AddComponent<HUD>();
+            foreach (var m in CharacterMaster.readOnlyInstancesList.ToArray()) if (m != player && m.bodyPrefab && !m.GetBody()) m.SpawnBody(Vector3.forward * 2f, Quaternion.identity);
             hud.localUserViewer = LocalUserManager.GetFirstLocalUser();
             if (player) SpawnPlayerBody();
         }

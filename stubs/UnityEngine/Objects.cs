@@ -183,6 +183,7 @@ namespace UnityEngine
         internal GameObject gameObjectValue;
         public GameObject gameObject => gameObjectValue;
         public Transform transform => gameObjectValue?.transform;
+        public new string name { get => gameObjectValue != null ? gameObjectValue.name : base.name; set { if (gameObjectValue != null) gameObjectValue.name = value; else base.name = value; } }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);

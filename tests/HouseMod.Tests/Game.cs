@@ -31,7 +31,6 @@ namespace HouseMod.Tests
             {
                 [skills[0].skillFamily] = deck, [skills[1].skillFamily] = primary, [skills[2].skillFamily] = reload, [skills[3].skillFamily] = cardArt
             };
-            foreach (var body in CharacterBody.instancesList.ToArray()) Object.Destroy(body.gameObject);
             GameHost.StartRun(loadout, new ArtifactDef[0]);
             var house = GameHost.SpawnPlayer(House.bodyPrefab).GetBody();
             for (int i = 0; i < enemies; i++) GameHost.SpawnMonster("LemurianMaster", new Vector3(i * 2f - enemies + 1f, 0, 10f));
