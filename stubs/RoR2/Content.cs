@@ -169,6 +169,7 @@ namespace RoR2
                 if (def is ItemDef i) { i.nameToken = "ITEM_" + f.Name.ToUpper() + "_NAME"; i.tier = f.Name == "Syringe" ? ItemTier.Tier1 : ItemTier.NoTier; }
                 if (def is EquipmentDef e) e.nameToken = "EQUIPMENT_" + f.Name.ToUpper() + "_NAME";
                 if (def is ArtifactDef a) a.cachedName = f.Name;
+                if (def is EliteDef el) { el.eliteEquipmentDef = ScriptableObject.CreateInstance<EquipmentDef>(); el.eliteEquipmentDef.name = "Elite" + f.Name + "Equipment"; }
                 f.SetValue(null, def);
             }
         }
@@ -191,6 +192,7 @@ namespace RoR2
 
             var equips = equipment.Select(n => { var d = ScriptableObject.CreateInstance<EquipmentDef>(); d.name = n; d.nameToken = "EQUIPMENT_" + n.ToUpper() + "_NAME"; return d; }).ToList();
             equips.AddRange(Defs<EquipmentDef>(typeof(RoR2Content.Equipment), typeof(DLC1Content.Equipment), typeof(DLC2Content.Equipment), typeof(DLC3Content.Equipment)));
+            equips.AddRange(Defs<EliteDef>(typeof(RoR2Content.Elites), typeof(DLC1Content.Elites)).Select(e => e.eliteEquipmentDef));
             equips.AddRange(packs.SelectMany(p => p.equipmentDefs));
             EquipmentCatalog.SetEquipmentDefs(equips.ToArray());
 
