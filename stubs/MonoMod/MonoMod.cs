@@ -3,6 +3,7 @@
 // applied, since there is no IL here: an ILCursor finds nothing.
 using System;
 using System.Collections.Generic;
+using Mono.Cecil;
 using Mono.Cecil.Cil;
 
 namespace MonoMod.Cil
@@ -41,8 +42,24 @@ namespace MonoMod.Cil
 
     public static class ILPatternMatchingExt
     {
-        public static bool MatchLdloc(this Instruction i, out int index) { index = 0; return i.OpCode.Code == Code.Ldloc || i.OpCode.Code == Code.Ldloc_S; }
-        public static bool MatchLdarg(this Instruction i, int index) => i.OpCode.Code == Code.Ldarg && Equals(i.Operand, index);
+        public static bool MatchLdloc(this Instruction i, out int index)
+        {
+            switch (i.OpCode.Code)
+            {
+                case Code.Ldloc_0: case Code.Ldloc_1: case Code.Ldloc_2: case Code.Ldloc_3: index = i.OpCode.Code - Code.Ldloc_0; return true;
+                case Code.Ldloc: case Code.Ldloc_S: index = ((VariableReference)i.Operand).Index; return true;
+                default: index = -1; return false;
+            }
+        }
+        public static bool MatchLdarg(this Instruction i, int index)
+        {
+            switch (i.OpCode.Code)
+            {
+                case Code.Ldarg_0: case Code.Ldarg_1: case Code.Ldarg_2: case Code.Ldarg_3: return i.OpCode.Code - Code.Ldarg_0 == index;
+                case Code.Ldarg: case Code.Ldarg_S: return ((ParameterReference)i.Operand).Index == index;
+                default: return false;
+            }
+        }
         public static bool MatchCall<T>(this Instruction i, string name) => i.OpCode.Code == Code.Call && i.Operand?.ToString().Contains(typeof(T).Name + "::" + name) == true;
         public static bool MatchLdcR4(this Instruction i, float value) => i.OpCode.Code == Code.Ldc_R4 && Equals(i.Operand, value);
         public static bool MatchMul(this Instruction i) => i.OpCode.Code == Code.Mul;

@@ -436,12 +436,13 @@ namespace RoR2.Navigation
 
 namespace RoR2.CharacterAI
 {
-    /// <summary>A plain AI: it faces the nearest body of another team and presses its skills, primary first.</summary>
+    /// <summary>A plain AI: it faces the nearest body of another team and presses its skills in turn.</summary>
     public class BaseAI : MonoBehaviour
     {
         public CharacterMaster master => GetComponent<CharacterMaster>();
         public float thinkInterval = 0.5f;
         private float timer = 1f; //a spawned monster takes a moment before it acts
+        private int next;
         private void FixedUpdate()
         {
             timer -= Time.fixedDeltaTime;
@@ -456,8 +457,12 @@ namespace RoR2.CharacterAI
             body.inputBank.aimDirection = (target.corePosition - body.inputBank.aimOrigin).normalized;
             var locator = body.skillLocator;
             if (!locator) return;
-            foreach (var skill in new[] { locator.special, locator.utility, locator.secondary, locator.primary })
-                if (skill && skill.ExecuteIfReady()) break;
+            var skills = new[] { locator.primary, locator.secondary, locator.utility, locator.special };
+            for (int i = 0; i < skills.Length; i++)
+            {
+                var skill = skills[(next + i) % skills.Length];
+                if (skill && skill.ExecuteIfReady()) { next = (next + i + 1) % skills.Length; break; }
+            }
         }
     }
 }
