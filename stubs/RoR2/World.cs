@@ -441,7 +441,8 @@ namespace RoR2.CharacterAI
     {
         public CharacterMaster master => GetComponent<CharacterMaster>();
         public float thinkInterval = 0.5f;
-        private float timer = 1f; //a spawned monster takes a moment before it acts
+        private float timer; //a spawned body takes a moment before it acts
+        private CharacterBody currentBody;
         private int next;
         private void FixedUpdate()
         {
@@ -450,6 +451,7 @@ namespace RoR2.CharacterAI
             timer = thinkInterval;
             var body = master ? master.GetBody() : null;
             if (!body || !body.healthComponent || !body.healthComponent.alive || !body.inputBank) return;
+            if (body != currentBody) { currentBody = body; timer = 1f; return; }
             var target = CharacterBody.instancesList.Where(b => b && b.teamComponent && b.teamComponent.teamIndex != body.teamComponent.teamIndex
                     && b.teamComponent.teamIndex != TeamIndex.Neutral && b.healthComponent && b.healthComponent.alive)
                 .OrderBy(b => Vector3.Distance(b.transform.position, body.transform.position)).FirstOrDefault();

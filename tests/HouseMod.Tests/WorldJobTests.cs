@@ -52,6 +52,23 @@ namespace HouseMod.Tests
         }
 
         [Fact]
+        public void EveryWildroomEffectPlaysWithoutError()
+        {
+            for (int roll = 0; roll < 24; roll++)
+            {
+                if (roll == 18) continue; //the end of the list, not an effect
+                Game.StartRun(enemies: 2);
+                ArtifactOfWildroom.SummonArtifactWildroom();
+                Engine.Step();
+                for (int i = 0; i < 5; i++) SpinWildroom(5);
+                Engine.errors.Clear();
+                SpinWildroom(roll);
+                Engine.Run(2.5f);
+                Assert.Empty(Engine.errors);
+            }
+        }
+
+        [Fact]
         public void ArtifactOfWildroomSummonsAnImmutableWildroomOnEachStage()
         {
             Game.StartRun();
