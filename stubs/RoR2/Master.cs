@@ -326,6 +326,7 @@ namespace RoR2
     public partial class GenericPickupController : MonoBehaviour
     {
         public PickupIndex pickupIndex;
+        public bool temporary;
         private float age;
         private void FixedUpdate()
         {
@@ -335,7 +336,8 @@ namespace RoR2
                 .OrderBy(b => Vector3.Distance(b.transform.position, transform.position)).FirstOrDefault();
             if (!player) return;
             var def = PickupCatalog.GetPickupDef(pickupIndex);
-            if (def != null && def.itemIndex != ItemIndex.None) player.inventory.GiveItemPermanent(def.itemIndex, 1);
+            if (def != null && def.itemIndex != ItemIndex.None && temporary) player.inventory.GiveItemTemp(def.itemIndex, 1);
+            else if (def != null && def.itemIndex != ItemIndex.None) player.inventory.GiveItemPermanent(def.itemIndex, 1);
             else if (def != null) player.inventory.SetEquipmentIndex(def.equipmentIndex);
             Destroy(gameObject);
         }
@@ -349,12 +351,15 @@ namespace RoR2
 
     public static class PickupDropletController
     {
-        public static void CreatePickupDroplet(UniquePickup pickup, Vector3 position, Vector3 velocity, bool isTemp = false, bool b = false) => CreatePickupDroplet(pickup.pickupIndex, position, velocity);
-        public static void CreatePickupDroplet(PickupIndex pickupIndex, Vector3 position, Vector3 velocity)
+        /// <summary>A pickup with a decay value is a temporary item.</summary>
+        public static void CreatePickupDroplet(UniquePickup pickup, Vector3 position, Vector3 velocity, bool isTemp = false, bool b = false) => CreatePickupDroplet(pickup.pickupIndex, position, velocity, pickup.decayValue > 0);
+        public static void CreatePickupDroplet(PickupIndex pickupIndex, Vector3 position, Vector3 velocity, bool temporary = false)
         {
             var g = new GameObject("GenericPickup");
             g.transform.position = position;
-            g.AddComponent<GenericPickupController>().pickupIndex = pickupIndex;
+            var controller = g.AddComponent<GenericPickupController>();
+            controller.pickupIndex = pickupIndex;
+            controller.temporary = temporary;
         }
     }
 
