@@ -210,12 +210,18 @@ namespace UnityEngine
         public static int GetMask(params string[] names) => 1;
     }
 
+    /// <summary>A curve between two keys, clamped outside them: constant, linear, or eased in and out (flat tangents).</summary>
     public class AnimationCurve
     {
-        public float constant = 1f;
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => new AnimationCurve { constant = value };
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve { constant = valueEnd };
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve { constant = valueEnd };
-        public float Evaluate(float time) => constant;
+        private float timeStart, valueStart = 1f, timeEnd = 1f, valueEnd = 1f;
+        private bool ease;
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) { var c = Linear(timeStart, valueStart, timeEnd, valueEnd); c.ease = true; return c; }
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve { timeStart = timeStart, valueStart = valueStart, timeEnd = timeEnd, valueEnd = valueEnd };
+        public float Evaluate(float time)
+        {
+            float t = Mathf.InverseLerp(timeStart, timeEnd, time);
+            return Mathf.Lerp(valueStart, valueEnd, ease ? t * t * (3f - 2f * t) : t);
+        }
     }
 }
