@@ -16,6 +16,8 @@ namespace UnityEngine
         private static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         private static readonly List<(float due, Action action)> scheduled = new List<(float, Action)>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        private static readonly List<Object> destroyAtEndOfStep = new List<Object>();
+        private static bool stepping;
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         /// <summary>Exceptions thrown by callbacks; Unity logs them and goes on, so does this loop.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
@@ -78,6 +80,13 @@ namespace UnityEngine
             }
             foreach (var child in g.transform.children.ToArray())
                 if (child.gameObject.activeSelf) ActivationChanged(child.gameObject, active);
+        }
+
+        /// <summary>As Unity, Destroy during the loop takes effect after the current step; outside it (the host between steps), at once.</summary>
+        internal static void DestroyAtEndOfStep(Object obj)
+        {
+            if (stepping) destroyAtEndOfStep.Add(obj);
+            else DestroyNow(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -240,6 +249,7 @@ namespace UnityEngine
         {
             Time.time += Time.fixedDeltaTime;
             Time.frameCount++;
+            stepping = true;
             foreach (var b in live.ToArray())
                 if (b && b.isActiveAndEnabled && !started.Contains(b)) { started.Add(b); Call(b, "Start"); }
             foreach (var b in live.ToArray()) if (b && b.isActiveAndEnabled && started.Contains(b)) Call(b, "FixedUpdate");
@@ -252,6 +262,9 @@ namespace UnityEngine
             }
             foreach (var co in coroutines.ToArray()) Advance(co);
             coroutines.RemoveAll(c => c.stopped);
+            stepping = false;
+            foreach (var obj in destroyAtEndOfStep.ToArray()) DestroyNow(obj);
+            destroyAtEndOfStep.Clear();
             live.RemoveAll(b => !b);
         }
 

@@ -55,7 +55,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (!obj) return;
-            if (t <= 0f) Engine.DestroyNow(obj);
+            if (t <= 0f) Engine.DestroyAtEndOfStep(obj);
             else Engine.Schedule(t, () => Engine.DestroyNow(obj));
         }
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
