@@ -66,7 +66,7 @@ namespace RoR2
             if (stageObject)
             {
                 Run.instance.stageClearCount++;
-                Run.instance.RecalculateDifficultyCoefficent();
+                Run.instance.RecalculateDifficultyCoefficient();
                 var kept = new HashSet<GameObject>(persistent);
                 foreach (var m in CharacterMaster.readOnlyInstancesList)
                     if (m.playerCharacterMasterController || (m.minionOwnership.ownerMaster && m.minionOwnership.ownerMaster.playerCharacterMasterController)) kept.Add(m.gameObject);

@@ -64,6 +64,7 @@ namespace RoR2
             var weapon = g.AddComponent<EntityStateMachine>();
             weapon.customName = "Weapon";
             g.GetComponent<CharacterDeathBehavior>().deathStateMachine = bodyMachine;
+            g.GetComponent<CharacterDeathBehavior>().idleStateMachine = new[] { weapon };
             var model = new GameObject("mdl" + name.Replace("Body", ""));
             model.transform.SetParent(g.transform, false);
             model.AddComponent<Animator>();

@@ -54,9 +54,9 @@ namespace RoR2
         private void FixedUpdate()
         {
             fixedTime += Time.fixedDeltaTime;
-            RecalculateDifficultyCoefficent();
+            RecalculateDifficultyCoefficient();
         }
-        public void RecalculateDifficultyCoefficent() => difficultyCoefficient = 1f + fixedTime / 60f * 0.0506f * 2f + stageClearCount * 0.5f;
+        public void RecalculateDifficultyCoefficient() => difficultyCoefficient = 1f + fixedTime / 60f * 0.0506f * 2f + stageClearCount * 0.5f;
         public int GetDifficultyScaledCost(int baseCost) => (int)(baseCost * Mathf.Pow(difficultyCoefficient, 1.25f));
         public bool IsExpansionEnabled(ExpansionDef def) => !def || enabledExpansions.Contains(def);
         public GameObject GetTeleportEffectPrefab(GameObject body) => LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/TeleportOutBoom");
