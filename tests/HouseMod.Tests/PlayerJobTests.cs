@@ -343,5 +343,102 @@ namespace HouseMod.Tests
             Assert.Equal(player, hit.victimBody);
             Assert.Equal(0.3f * 5f * ai.damage, hit.damageInfo.damage, 3);
         }
+
+        [Fact]
+        public void ConfigKeyPlaysTheCardOfItsSlotThroughHouseMain()
+        {
+            var house = Game.StartRun();
+            var manager = Game.Manager(house);
+            house.healthComponent.health = 10f;
+            manager.handCards[1] = 21; //Hearts
+            int drawn = manager.gameDeck.Count;
+
+            Input.Press(Config.CardSlot2.Value.MainKey);
+            Engine.Run(1.2f);
+
+            Assert.True(house.healthComponent.health >= 10f + 0.5f * house.healthComponent.fullHealth);
+            Assert.Equal(drawn - 3, manager.gameDeck.Count);
+            Assert.InRange(house.skillLocator.utility.cooldownRemaining, 4f, 6f);
+            Assert.Equal(1, house.skillLocator.secondary.stock);
+            Assert.Equal(1, house.skillLocator.special.stock);
+        }
+
+        [Fact]
+        public void DiscardKeepsNoEtherialOrUsedExhaustCardAndAnEmptyDrawPileReshufflesTheDiscardPile()
+        {
+            var house = Game.StartRun();
+            var manager = Game.Manager(house);
+            manager.gameDeck.Clear();
+            manager.gameDeckDiscardPile.Clear();
+            manager.gameDeckDiscardPile.AddRange(new[] { 22, 23 });
+            manager.handCards = new[] { 0, 0, 21 }; //Null is etherial and exhaust: the used one and the other one both go
+
+            GameHost.Press(house.skillLocator.secondary);
+            Engine.Run(1.2f);
+
+            Assert.Equal(new[] { 21, 22, 23 }, manager.handCards.OrderBy(c => c));
+            Assert.Empty(manager.gameDeck);
+            Assert.Empty(manager.gameDeckDiscardPile);
+        }
+
+        [Fact]
+        public void ReloadStandardLoadsSixStandardShotsWithAtMostTwoFromThePositivePool()
+        {
+            var house = Game.StartRun();
+            var manager = Game.Manager(house);
+            manager.roulleteAmmo = new int[6];
+            manager.roulleteOrderPosition = 6;
+            manager.handCards[0] = 21; //Hearts, a positive card
+            GameHost.Press(house.skillLocator.secondary);
+            Engine.Run(1.2f);
+
+            Assert.Equal(0, manager.roulleteOrderPosition);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, manager.roulleteOrder.OrderBy(i => i));
+            Assert.True(manager.roulleteAmmo.Count(s => s == 1) >= 4);
+            Assert.All(manager.roulleteAmmo.Where(s => s != 1), s => Assert.Contains(s, HouseShotDefs.positiveShots));
+        }
+
+        [Fact]
+        public void ReloadAllInLoadsSnakeShotsWithUpToFivePositiveOnes()
+        {
+            var house = Game.StartRun(reload: 1);
+            var manager = Game.Manager(house);
+            manager.roulleteAmmo = new int[6];
+            manager.roulleteOrderPosition = 6;
+            manager.handCards[0] = 21;
+            GameHost.Press(house.skillLocator.secondary);
+            Engine.Run(1.2f);
+
+            Assert.Equal(0, manager.roulleteOrderPosition);
+            Assert.Contains(5, manager.roulleteAmmo);
+            Assert.All(manager.roulleteAmmo.Where(s => s != 5), s => Assert.Contains(s, HouseShotDefs.positiveShots));
+        }
+
+        [Fact]
+        public void HopBoostsACardPlayedInTheAirForwards()
+        {
+            var house = Game.StartRun(cardArt: 0);
+            Game.Manager(house).handCards[0] = 21;
+            house.characterMotor.velocity = new Vector3(0, 10f, 5f);
+            house.characterMotor.isGrounded = false;
+            GameHost.Press(house.skillLocator.secondary);
+            Engine.Run(0.45f);
+            Assert.True(house.characterMotor.velocity.z > 20f, "forward speed " + house.characterMotor.velocity.z);
+        }
+
+        [Fact]
+        public void SweepHitsTheEnemiesInMeleeFor700PercentAndGivesBarrierPerEnemyHit()
+        {
+            var house = Game.StartRun(cardArt: 1, enemies: 0);
+            GameHost.SpawnMonster("GolemMaster", new Vector3(-1, 0, 3));
+            GameHost.SpawnMonster("GolemMaster", new Vector3(1, 0, 3));
+            GameHost.SpawnMonster("GolemMaster", new Vector3(0, 0, 12));
+            Game.Manager(house).handCards[0] = 21;
+            var hits = Hits(() => { GameHost.Press(house.skillLocator.secondary); Engine.Run(0.45f); }).Where(h => h.attackerBody == house).ToList();
+
+            Assert.Equal(2, hits.Count);
+            Assert.All(hits, h => Assert.Equal(7f * house.damage, h.damageInfo.damage, 3));
+            Assert.InRange(house.healthComponent.barrier, 2 * 0.15f * house.healthComponent.fullCombinedHealth - 1f, 2 * 0.15f * house.healthComponent.fullCombinedHealth);
+        }
     }
 }
