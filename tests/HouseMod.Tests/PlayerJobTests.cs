@@ -440,5 +440,44 @@ namespace HouseMod.Tests
             Assert.All(hits, h => Assert.Equal(7f * house.damage, h.damageInfo.damage, 3));
             Assert.InRange(house.healthComponent.barrier, 2 * 0.15f * house.healthComponent.fullCombinedHealth - 1f, 2 * 0.15f * house.healthComponent.fullCombinedHealth);
         }
+
+        [Fact]
+        public void HouseStatesOnABodyWithoutThePassiveManagerLogAndReturnToMain()
+        {
+            Game.StartRun();
+            var lemurian = CharacterBody.instancesList.First(b => b.name.StartsWith("LemurianBody"));
+            int logged = Debug.log.Count;
+            Weapon(lemurian).SetNextState(new BulletArtsEmpty());
+            Engine.Step();
+            Weapon(lemurian).SetNextState(new UseCard());
+            Engine.Step();
+            Engine.Step();
+            Assert.Equal(2, Debug.log.Skip(logged).Count(l => l.Contains("[HouseError] UseCard could not find passiveManager")));
+            Assert.True(Weapon(lemurian).IsInMainState());
+        }
+
+        [Fact]
+        public void PassiveManagerLogsAndFallsBackWhenTheSkillLocatorIsMissingOrTheArtsAreUnknown()
+        {
+            Game.StartRun(deck: 1, reload: 1, cardArt: 1, enemies: 0);
+            var noLocator = GameHost.SpawnMonster("HouseMonsterMaster", new Vector3(-5, 0, 10)).GetBody();
+            UnityEngine.Object.Destroy(noLocator.skillLocator);
+            var unknownArts = GameHost.SpawnMonster("HouseMonsterMaster", new Vector3(5, 0, 10)).GetBody();
+            var unknown = ScriptableObject.CreateInstance<RoR2.Skills.SkillDef>();
+            unknown.skillNameToken = "UNKNOWN_SKILL_NAME";
+            foreach (int i in new[] { 2, 3 }) unknownArts.skillLocator.allSkills[i].SetSkillOverride(unknownArts, unknown, GenericSkill.SkillOverridePriority.Upgrade);
+            int logged = Debug.log.Count;
+            Engine.Run(0.6f);
+
+            var log = Debug.log.Skip(logged).ToList();
+            Assert.Contains(log, l => l.Contains("[HouseError] HousePassiveManager was unable to find SkillLocator"));
+            Assert.Equal(HouseCardDefs.DeckStandardSpread.Length, Game.Manager(noLocator).gameDeck.Count + 3);
+            Assert.Contains(log, l => l.Contains("[HouseError] HousePassiveManager was unable to find ReloadArt"));
+            Assert.Contains(log, l => l.Contains("[HouseError] HousePassiveManager was unable to find CardArt"));
+            var manager = Game.Manager(unknownArts);
+            Assert.Equal(51, manager.gameDeck.Count + 3);
+            Assert.Equal((0, 0), (manager.LoadArt, manager.CardArt));
+            Assert.True(manager.roulleteAmmo.Count(s => s == 1) >= 4);
+        }
     }
 }
