@@ -19,7 +19,7 @@ namespace RoR2
 
         /// <summary>Display prefabs of the Commando's item display rule set, from which the mod borrows its displays.</summary>
         public static readonly string[] commandoDisplays = { "DisplayRageCrystal", "DisplayTreasuryDividends", "DisplayGrowthNectar", "DisplayDelayedDamage",
-            "DisplayBarrierOnCooldown", "DisplayQuickFix", "DisplayCookedSteakCurved", "ParryDisplay", "DisplaySyringe", "DisplayHoof" };
+            "DisplayBarrierOnCooldown", "DisplayQuickFix", "DisplayCookedSteakCurved", "ParryDisplay", "DisplaySyringe", "DisplayHoof", "DisplayAffixVoid" };
 
         static GamePrefabs()
         {

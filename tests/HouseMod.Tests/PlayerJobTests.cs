@@ -99,6 +99,7 @@ namespace HouseMod.Tests
             Assert.Equal("idrsHouse", rules.name);
             var keys = rules.keyAssetRuleGroups.Select(g => g.keyAsset).ToList();
             Assert.Contains(RoR2Content.Items.Syringe, keys);
+            Assert.Contains(DLC1Content.Equipment.EliteVoidEquipment, keys);
             Assert.Contains(DLC2Content.Items.DelayedDamage, keys);
             Assert.Contains(DLC3Content.Items.CookedSteak, keys);
             Assert.DoesNotContain(RoR2Content.Equipment.Meteor, keys);
