@@ -387,6 +387,7 @@ namespace HouseMod.Tests
         public void HopBoostsACardPlayedInTheAirForwards()
         {
             var (house, _) = Start(cardArt: 0);
+            house.transform.position = new Vector3(0, 0, -20f); //facing the world's origin
             house.characterMotor.velocity = new Vector3(0, 10f, 5f);
             house.characterMotor.isGrounded = false;
             PlayCard(house, 21, 0.45f);

@@ -160,6 +160,7 @@ namespace HouseMod.SkillStates.House.TheGame
 		private void CardHopOnEnter()
 		{
 			this.isGroundedStart = base.characterMotor.isGrounded;
+			this.previousPosition = base.transform.position;
 
 			if(!isCombo) {
 				if (base.isAuthority && base.inputBank && base.characterDirection)
