@@ -5,25 +5,14 @@ using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
-    internal class Judgement : BaseCardSkill
+    internal class Judgement : ControlCard
     {
-        public override void OnEnter()
+        protected override void ChangeDeck(HousePassiveManager manager)
         {
-            cardTypeActivationVFX = Assets.NeutralCardActivation;
-            cardSweepVFX = Assets.CardSweepNeutral;
-            cardActivationVFX = Assets.VFXcardWildCard;
-            cardActivationSFX = "House_Shuffle";
-
-            HousePassiveManager manager = GetComponent<HousePassiveManager>();
-            if (!isCombo && isAuthority && manager)
-            {
-                manager.InitialiseDeck(); //the deck of the loadout, as on respawn
-                manager.gameDeckDiscardPile.Clear();
-                manager.handCards = new int[3]; //the hand, this card included, goes back into that deck
-                manager.Shuffle(manager.gameDeck);
-            }
-
-            base.OnEnter();
+            manager.InitialiseDeck(); //the deck of the loadout, as on respawn
+            manager.gameDeckDiscardPile.Clear();
+            manager.handCards = new int[3]; //the hand, this card included, goes back into that deck
+            manager.Shuffle(manager.gameDeck);
         }
     }
 }

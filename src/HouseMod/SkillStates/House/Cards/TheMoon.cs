@@ -5,28 +5,17 @@ using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
-    internal class TheMoon : BaseCardSkill
+    internal class TheMoon : ControlCard
     {
-        public override void OnEnter()
+        protected override void ChangeDeck(HousePassiveManager manager)
         {
-            cardTypeActivationVFX = Assets.NeutralCardActivation;
-            cardSweepVFX = Assets.CardSweepNeutral;
-            cardActivationVFX = Assets.VFXcardWildCard;
-            cardActivationSFX = "House_Shuffle";
-
-            HousePassiveManager manager = GetComponent<HousePassiveManager>();
-            if (!isCombo && isAuthority && manager)
+            for (int i = 0; i < 3; i++)
             {
-                for (int i = 0; i < 3; i++)
+                if (i != manager.lastCardUsed && !HouseCardDefs.cards[manager.handCards[i]].indestructible)
                 {
-                    if (i != manager.lastCardUsed && !HouseCardDefs.cards[manager.handCards[i]].indestructible)
-                    {
-                        manager.handCards[i] = 0; //a Null card is etherial, so it leaves the hand without reaching the discard pile
-                    }
+                    manager.handCards[i] = 0; //a Null card is etherial, so it leaves the hand without reaching the discard pile
                 }
             }
-
-            base.OnEnter();
         }
     }
 }

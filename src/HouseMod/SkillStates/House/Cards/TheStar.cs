@@ -5,35 +5,28 @@ using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
-    internal class TheStar : BaseCardSkill
+    internal class TheStar : ControlCard
     {
         public override void OnEnter()
         {
-            cardTypeActivationVFX = Assets.NeutralCardActivation;
-            cardSweepVFX = Assets.CardSweepNeutral;
-            cardActivationVFX = Assets.VFXcardWildCard;
-            cardActivationSFX = "House_Shuffle";
-
-            HousePassiveManager manager = GetComponent<HousePassiveManager>();
-            bool createCards = !isCombo && isAuthority && manager;
-            if (createCards)
-            {
-                for (int created = 0; created < 3;)
-                {
-                    int card = manager.random.Next(1, HouseCardDefs.cards.Length);
-                    if (!HouseCardDefs.cards[card].indestructible)
-                    {
-                        manager.gameDeck.Add(card); //on top of the draw pile, so the new hand draws it
-                        created++;
-                    }
-                }
-            }
-
             base.OnEnter();
 
-            if (createCards && NetworkServer.active)
+            if (playedFromHand && NetworkServer.active)
             {
                 characterBody.AddBuff(Buffs.StarBuff); //the next card played keeps only itself
+            }
+        }
+
+        protected override void ChangeDeck(HousePassiveManager manager)
+        {
+            for (int created = 0; created < 3;)
+            {
+                int card = manager.random.Next(1, HouseCardDefs.cards.Length);
+                if (!HouseCardDefs.cards[card].indestructible)
+                {
+                    manager.gameDeck.Add(card); //on top of the draw pile, so the new hand draws it
+                    created++;
+                }
             }
         }
     }

@@ -5,29 +5,18 @@ using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
-    internal class TheSun : BaseCardSkill
+    internal class TheSun : ControlCard
     {
-        public override void OnEnter()
+        protected override void ChangeDeck(HousePassiveManager manager)
         {
-            cardTypeActivationVFX = Assets.NeutralCardActivation;
-            cardSweepVFX = Assets.CardSweepNeutral;
-            cardActivationVFX = Assets.VFXcardWildCard;
-            cardActivationSFX = "House_Shuffle";
-
-            HousePassiveManager manager = GetComponent<HousePassiveManager>();
-            if (!isCombo && isAuthority && manager)
+            for (int i = 0; i < 3; i++)
             {
-                for (int i = 0; i < 3; i++)
+                int card = manager.handCards[i];
+                if (i != manager.lastCardUsed && !HouseCardDefs.cards[card].indestructible)
                 {
-                    int card = manager.handCards[i];
-                    if (i != manager.lastCardUsed && !HouseCardDefs.cards[card].indestructible)
-                    {
-                        manager.gameDeck.Add(card);
-                    }
+                    manager.gameDeck.Add(card);
                 }
             }
-
-            base.OnEnter();
         }
     }
 }

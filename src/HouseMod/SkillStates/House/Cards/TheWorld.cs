@@ -5,32 +5,21 @@ using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
-    internal class TheWorld : BaseCardSkill
+    internal class TheWorld : ControlCard
     {
         private static readonly int[] controlCards = { 25, 26, 27, 28 };
 
-        public override void OnEnter()
+        protected override void ChangeDeck(HousePassiveManager manager)
         {
-            cardTypeActivationVFX = Assets.NeutralCardActivation;
-            cardSweepVFX = Assets.CardSweepNeutral;
-            cardActivationVFX = Assets.VFXcardWildCard;
-            cardActivationSFX = "House_Shuffle";
-
-            HousePassiveManager manager = GetComponent<HousePassiveManager>();
-            if (!isCombo && isAuthority && manager)
+            manager.gameDeck.RemoveAll(card => System.Array.IndexOf(controlCards, card) >= 0);
+            manager.gameDeckDiscardPile.RemoveAll(card => System.Array.IndexOf(controlCards, card) >= 0);
+            for (int i = 0; i < 3; i++)
             {
-                manager.gameDeck.RemoveAll(card => System.Array.IndexOf(controlCards, card) >= 0);
-                manager.gameDeckDiscardPile.RemoveAll(card => System.Array.IndexOf(controlCards, card) >= 0);
-                for (int i = 0; i < 3; i++)
+                if (i != manager.lastCardUsed && System.Array.IndexOf(controlCards, manager.handCards[i]) >= 0)
                 {
-                    if (i != manager.lastCardUsed && System.Array.IndexOf(controlCards, manager.handCards[i]) >= 0)
-                    {
-                        manager.handCards[i] = 0;
-                    }
+                    manager.handCards[i] = 0;
                 }
             }
-
-            base.OnEnter();
         }
     }
 }
