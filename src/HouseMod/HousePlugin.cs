@@ -547,7 +547,7 @@ namespace HouseMod
         private void SetUpScepterSupport()
         {
             CharacterBody.onBodyInventoryChangedGlobal += CharacterBody_onBodyInventoryChangedGlobal;
-            string survivorToken = developerPrefix + "_HOUSE_BODY_";
+            string survivorToken = developerPrefix + "_HOUSE_";
 
             SkillDef shuffleScepter = Modules.Skills.CreateSkillDef(new SkillDefInfo
             {

@@ -48,7 +48,14 @@ namespace EntityStates
         public bool isAuthority => outer && Util.HasEffectiveAuthority(outer.gameObject);
         public bool isGrounded => characterMotor && characterMotor.isGrounded;
 
-        public T GetComponent<T>() where T : Component => gameObject ? gameObject.GetComponent<T>() : null;
+        /// <summary>As the game, a state keeps the components it has reached, so its OnExit on destroy still reaches them.</summary>
+        private readonly Dictionary<Type, Component> components = new Dictionary<Type, Component>();
+        public T GetComponent<T>() where T : Component
+        {
+            components.TryGetValue(typeof(T), out var kept);
+            if (!kept && gameObject && gameObject.GetComponent<T>() is T found) components[typeof(T)] = kept = found;
+            return (T)kept;
+        }
         public virtual void OnEnter() { }
         public virtual void OnExit() { }
         public virtual void FixedUpdate() { fixedAge += Time.fixedDeltaTime; }

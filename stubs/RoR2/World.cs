@@ -100,10 +100,10 @@ namespace RoR2
         public static event Action<Stage> onStageStartGlobal;
         public SceneDef sceneDef;
         public float entryDifficultyCoefficient = 1f;
-        public SceneDef advancing;
         private void Awake() { instance = this; }
         private void Start() => onStageStartGlobal?.Invoke(this);
-        public void BeginAdvanceStage(SceneDef destination) => advancing = destination;
+        /// <summary>As the host, the run moves to the destination after the current step.</summary>
+        public void BeginAdvanceStage(SceneDef destination) => Engine.Schedule(0f, () => Advance(destination));
         /// <summary>The host moves the run to the next stage: the old stage is torn down and a new one starts.</summary>
         public static Action<SceneDef> Advance = d => { };
     }

@@ -69,6 +69,19 @@ namespace HouseMod.Tests
         }
 
         [Fact]
+        public void WildroomAmbryMovesTheRunToTheArtifactWorld()
+        {
+            Game.StartRun(enemies: 2);
+            ArtifactOfWildroom.SummonArtifactWildroom();
+            Engine.Step();
+            var enemy = CharacterBody.instancesList.First(b => b.teamComponent.teamIndex == TeamIndex.Monster);
+            SpinWildroom(19);
+            Engine.Run(2.5f);
+            Assert.Equal("artifactworld", Stage.instance.sceneDef.cachedName);
+            Assert.False(enemy);
+        }
+
+        [Fact]
         public void ArtifactOfWildroomSummonsAnImmutableWildroomOnEachStage()
         {
             Game.StartRun();
@@ -156,7 +169,7 @@ namespace HouseMod.Tests
             int aces = manager.gameDeck.Count(c => c == 35);
             house.inventory.GiveItemPermanent(AncientScepter.ItemBase<AncientScepter.AncientScepterItem>.instance.ItemDef, 2);
             Assert.Equal(aces + 2, manager.gameDeck.Count(c => c == 35));
-            Assert.Equal("VALRODOR_HOUSE_BODY_SHUFFLEART_NAME", house.skillLocator.special.skillNameToken);
+            Assert.Equal("ShuffleArts: Ouroboros", Language.GetString(house.skillLocator.special.skillNameToken));
         }
 
         [Fact]
