@@ -70,7 +70,8 @@ namespace RoR2
                 var kept = new HashSet<GameObject>(persistent);
                 foreach (var m in CharacterMaster.readOnlyInstancesList)
                     if (m.playerCharacterMasterController || (m.minionOwnership.ownerMaster && m.minionOwnership.ownerMaster.playerCharacterMasterController)) kept.Add(m.gameObject);
-                foreach (var g in Engine.AllGameObjects().Where(g => !g.transform.parent && !kept.Contains(g))) Object.Destroy(g);
+                //the old scene is unloaded before the new one wakes, also when a stage change comes during a step
+                foreach (var g in Engine.AllGameObjects().Where(g => !g.transform.parent && !kept.Contains(g))) Object.DestroyImmediate(g);
             }
             stageObject = new GameObject("Stage");
             stageObject.AddComponent<SceneInfo>().sceneDef = scene;

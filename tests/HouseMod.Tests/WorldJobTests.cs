@@ -1,6 +1,7 @@
 using System.Linq;
 using HouseMod.Modules;
 using HouseMod.SkillStates.House;
+using HouseMod.SkillStates.House.TheGame;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
 using MonoMod.Cil;
@@ -69,16 +70,18 @@ namespace HouseMod.Tests
         }
 
         [Fact]
-        public void WildroomAmbryMovesTheRunToTheArtifactWorld()
+        public void WildroomAmbryMovesTheRunToTheArtifactWorldWithHousesHud()
         {
             Game.StartRun(enemies: 2);
             ArtifactOfWildroom.SummonArtifactWildroom();
             Engine.Step();
             var enemy = CharacterBody.instancesList.First(b => b.teamComponent.teamIndex == TeamIndex.Monster);
             SpinWildroom(19);
-            Engine.Run(2.5f);
+            Engine.Run(3f);
             Assert.Equal("artifactworld", Stage.instance.sceneDef.cachedName);
             Assert.False(enemy);
+            var hand = Game.Manager(GameHost.player.GetBody()).handCards;
+            Assert.Equal(HouseCardDefs.cards[hand[0]].name, HouseHUDManager.CardTooltips[0].tooltipName);
         }
 
         [Fact]
