@@ -42,7 +42,8 @@ var artifacts = Option("artifact", "") == "wildroom" ? new[] { ArtifactOfWildroo
 GameHost.StartRun(loadout, artifacts);
 var player = GameHost.SpawnPlayer(house.bodyPrefab);
 int enemies = int.Parse(Option("enemies", "1"));
-for (int i = 0; i < enemies; i++) GameHost.SpawnMonster("LemurianMaster", new Vector3(i * 3f - (enemies - 1) * 1.5f, 0f, 12f));
+float distance = float.Parse(Option("distance", "12"), CultureInfo.InvariantCulture);
+for (int i = 0; i < enemies; i++) GameHost.SpawnMonster("LemurianMaster", new Vector3(i * 3f - (enemies - 1) * 1.5f, 0f, distance));
 Engine.Run(0.6f);
 Console.WriteLine("== Run started: House with " + Language.GetString(skills[0].skillFamily.variants[loadout[skills[0].skillFamily]].skillDef.skillNameToken) + $", {enemies} enemies");
 Status();
@@ -55,66 +56,92 @@ while ((line = Console.ReadLine()) != null)
     Console.WriteLine("> " + line.Trim());
     var body = player.GetBody();
     var locator = body ? body.skillLocator : null;
-    switch (parts[0])
+    string missing = !body ? "House is dead" : body.GetComponent<HousePassiveManager>() ? null : OtherBody(body);
+    try
     {
-        case "primary": GameHost.Press(locator.primary); Engine.Run(0.1f); Console.WriteLine("fired"); break;
-        case "card":
-            var slot = new[] { locator.secondary, locator.utility, locator.special }[int.Parse(parts[1]) - 1];
-            var card = Language.GetString(HouseCardDefs.cards[body.GetComponent<HousePassiveManager>().handCards[int.Parse(parts[1]) - 1]].name);
-            bool ready = slot.stock > 0;
-            GameHost.Press(slot);
-            Console.WriteLine(ready ? "played " + card : "slot cooling down");
-            break;
-        case "key":
-            Input.Press(new[] { Config.CardSlot1, Config.CardSlot2, Config.CardSlot3 }[int.Parse(parts[1]) - 1].Value.MainKey);
-            Engine.Step();
-            Console.WriteLine("pressed " + parts[1]);
-            break;
-        case "wait": Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); Console.WriteLine($"waited {parts[1]} s"); break;
-        case "status": Status(); break;
-        case "gold": player.GiveMoney(uint.Parse(parts[1])); Console.WriteLine("money " + player.money); break;
-        case "item":
-            var item = ItemCatalog.allItemDefs.FirstOrDefault(d => string.Equals(d.name, parts[1], StringComparison.OrdinalIgnoreCase) || d.name.Contains(parts[1].ToUpper()));
-            if (item) player.inventory.GiveItemPermanent(item, parts.Length > 2 ? int.Parse(parts[2]) : 1);
-            Console.WriteLine(item ? "got " + item.name : "no such item");
-            break;
-        case "option":
-            var name = string.Join(' ', parts.Skip(1).Take(parts.Length - 2));
-            var option = RiskOfOptions.ModSettingsManager.Find(name);
-            if (option != null) option.SetValue(parts[^1]);
-            else { var entry = HousePlugin.instance.Config.Entries.Values.FirstOrDefault(e => e.Definition.Key == name); if (entry != null) entry.BoxedValue = Convert.ChangeType(parts[^1], entry.SettingType, CultureInfo.InvariantCulture); }
-            Console.WriteLine($"{name} = {parts[^1]}" + (HouseHUDManager.HouseHotbar ? $"; hotbar at {HouseHUDManager.HouseHotbar.anchoredPosition}, scale {HouseHUDManager.HouseHotbar.localScale.x}" : ""));
-            break;
-        case "select":
-            var def = SurvivorCatalog.survivorDefs.FirstOrDefault(s => s.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase) || s.bodyPrefab.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
-            select.SelectSurvivor(def);
-            Engine.Step();
-            Console.WriteLine($"selected {parts[1]}: tab '{HouseLoadoutOverview.OverviewButton.text}', cards panel shown: {HouseLoadoutOverview.OverviewPanel.activeSelf}");
-            break;
-        case "stage": GameHost.StartStage(SceneCatalog.allSceneDefs[(Run.instance.stageClearCount + 1) % SceneCatalog.allSceneDefs.Length]); Engine.Run(0.6f); Console.WriteLine("stage " + Stage.instance.sceneDef.cachedName); break;
-        case "emote":
-            EmotesAPI.CustomEmotesAPI.PlayAnimation(parts[1], body);
-            var animator = body.GetComponent<ModelLocator>().modelTransform.GetComponent<Animator>();
-            Console.WriteLine("weapon layer plays " + (animator.playing.TryGetValue(8, out var state) ? state : "(nothing)"));
-            break;
-        case "arena":
-            KingKombatArena.KingKombatArenaMainPlugin.s_GAME_MODE_ACTIVE = true;
-            if (parts[1] == "on") KingKombatArena.KingKombatArenaMainPlugin.waitingArea.Add(body.gameObject);
-            else KingKombatArena.KingKombatArenaMainPlugin.waitingArea.Remove(body.gameObject);
-            Engine.Step();
-            Console.WriteLine("hotbar scale " + (HouseHUDManager.HouseHotbar ? HouseHUDManager.HouseHotbar.localScale.x : 0));
-            break;
-        default: Console.WriteLine("unknown command"); break;
+        switch (parts[0])
+        {
+            case "primary" or "card" or "key" or "jump" or "emote" or "arena" when missing != null: Console.WriteLine(missing); break;
+            case "primary": Console.WriteLine(Pressed(locator.primary, () => GameHost.Press(locator.primary), "fired")); Engine.Run(0.1f); break;
+            case "card" or "key":
+                int n = int.Parse(parts[1]);
+                if (n < 1 || n > 3) { Console.WriteLine("card slots are 1, 2 and 3"); break; }
+                var slot = new[] { locator.secondary, locator.utility, locator.special }[n - 1];
+                var card = Language.GetString(HouseCardDefs.cards[body.GetComponent<HousePassiveManager>().handCards[n - 1]].name);
+                var key = new[] { Config.CardSlot1, Config.CardSlot2, Config.CardSlot3 }[n - 1].Value.MainKey;
+                Console.WriteLine(Pressed(slot, parts[0] == "card" ? () => GameHost.Press(slot) : () => { Input.Press(key); Engine.Step(); }, "played " + card));
+                break;
+            case "jump":
+                body.characterMotor.moveDirection = body.characterDirection.forward;
+                body.characterMotor.Jump(1f, 1f);
+                Engine.Step();
+                Console.WriteLine($"jumped forwards, position {body.transform.position}");
+                break;
+            case "wait": Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); Console.WriteLine($"waited {parts[1]} s"); break;
+            case "status": Status(); break;
+            case "gold": player.GiveMoney(uint.Parse(parts[1])); Console.WriteLine("money " + player.money); break;
+            case "item":
+                var item = ItemCatalog.allItemDefs.FirstOrDefault(d => string.Equals(d.name, parts[1], StringComparison.OrdinalIgnoreCase) || d.name.Contains(parts[1].ToUpper()));
+                if (item) player.inventory.GiveItemPermanent(item, parts.Length > 2 ? int.Parse(parts[2]) : 1);
+                Console.WriteLine(item ? "got " + item.name : "no such item");
+                break;
+            case "option":
+                var name = string.Join(' ', parts.Skip(1).Take(parts.Length - 2));
+                var option = RiskOfOptions.ModSettingsManager.Find(name);
+                var entry = HousePlugin.instance.Config.Entries.Values.FirstOrDefault(e => e.Definition.Key == name);
+                if (entry == null) { Console.WriteLine("no such option"); break; }
+                if (option != null) option.SetValue(parts[^1]);
+                else entry.BoxedValue = Convert.ChangeType(parts[^1], entry.SettingType, CultureInfo.InvariantCulture);
+                Console.WriteLine($"{name} = {parts[^1]}" + (HouseHUDManager.HouseHotbar ? $"; hotbar at {HouseHUDManager.HouseHotbar.anchoredPosition}, scale {HouseHUDManager.HouseHotbar.localScale.x}" : ""));
+                break;
+            case "select":
+                var def = SurvivorCatalog.survivorDefs.FirstOrDefault(s => s.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase) || s.bodyPrefab.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
+                if (!def) { Console.WriteLine("no such survivor"); break; }
+                select.SelectSurvivor(def);
+                Engine.Step();
+                Console.WriteLine($"selected {parts[1]}: tab '{HouseLoadoutOverview.OverviewButton.text}', cards panel shown: {HouseLoadoutOverview.OverviewPanel.activeSelf}");
+                break;
+            case "stage": GameHost.StartStage(SceneCatalog.allSceneDefs[(Run.instance.stageClearCount + 1) % SceneCatalog.allSceneDefs.Length]); Engine.Run(0.6f); Console.WriteLine("stage " + Stage.instance.sceneDef.cachedName); break;
+            case "emote":
+                EmotesAPI.CustomEmotesAPI.PlayAnimation(parts[1], body);
+                var animator = body.GetComponent<ModelLocator>().modelTransform.GetComponent<Animator>();
+                Console.WriteLine("weapon layer plays " + (animator.playing.TryGetValue(8, out var state) ? state : "(nothing)"));
+                break;
+            case "arena":
+                KingKombatArena.KingKombatArenaMainPlugin.s_GAME_MODE_ACTIVE = true;
+                if (parts[1] == "on") KingKombatArena.KingKombatArenaMainPlugin.waitingArea.Add(body.gameObject);
+                else KingKombatArena.KingKombatArenaMainPlugin.waitingArea.Remove(body.gameObject);
+                Engine.Step();
+                Console.WriteLine("hotbar scale " + (HouseHUDManager.HouseHotbar ? HouseHUDManager.HouseHotbar.localScale.x : 0));
+                break;
+            default: Console.WriteLine("unknown command"); break;
+        }
     }
+    catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is IndexOutOfRangeException)
+    {
+        Console.WriteLine($"can't do '{line.Trim()}': {e.Message}");
+    }
+    catch (Exception e) { Engine.errors.Add(e); }
     foreach (var e in Engine.errors) Console.WriteLine("!! " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
     Engine.errors.Clear();
 }
+
+string Pressed(GenericSkill slot, Action press, string done)
+{
+    int stock = slot.stock;
+    press();
+    return slot.stock < stock ? done : stock < slot.skillDef.requiredStock ? "slot cooling down" : $"refused: {slot.stateMachine.state.GetType().Name} still running";
+}
+
+string OtherBody(CharacterBody body) => $"the player is {body.name.Replace("(Clone)", "")}, health {body.healthComponent.health:0}/{body.healthComponent.fullHealth:0}";
 
 void Status()
 {
     var body = player.GetBody();
     if (!body) { Console.WriteLine("House is dead"); return; }
+    Console.WriteLine($"  stage {Stage.instance.sceneDef.cachedName}, position {body.transform.position}");
     var pm = body.GetComponent<HousePassiveManager>();
+    if (!pm) { Console.WriteLine("  " + OtherBody(body)); return; }
     string Shot(int i) => Language.GetString(HouseShotDefs.shots[i].name);
     Console.WriteLine("  hand: " + string.Join(" | ", pm.handCards.Select(c => Language.GetString(HouseCardDefs.cards[c].name))));
     Console.WriteLine($"  draw pile {pm.gameDeck.Count}, discard pile {pm.gameDeckDiscardPile.Count}");

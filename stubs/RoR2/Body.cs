@@ -390,7 +390,13 @@ namespace RoR2
         public bool disableAirControlUntilCollision;
         public CharacterBody body => GetComponent<CharacterBody>();
         public void ApplyForce(Vector3 force, bool alwaysApply = false, bool disableAirControlUntilCollision = false) => velocity += force / mass;
-        public void Jump(float h, float v, bool vault = false) { velocity.y = v; isGrounded = false; }
+        /// <summary>As the game's jump: along the move direction at the body's move speed, up at its jump power.</summary>
+        public void Jump(float horizontalMultiplier, float verticalMultiplier, bool vault = false)
+        {
+            velocity = new Vector3(moveDirection.x, 0f, moveDirection.z).normalized * body.moveSpeed * horizontalMultiplier;
+            velocity.y = body.jumpPower * verticalMultiplier;
+            isGrounded = false;
+        }
         private void FixedUpdate()
         {
             if (!enabled) return;
