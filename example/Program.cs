@@ -56,7 +56,8 @@ while ((line = Console.ReadLine()) != null)
     Console.WriteLine("> " + line.Trim());
     var body = player.GetBody();
     var locator = body ? body.skillLocator : null;
-    string missing = !body ? "House is dead" : body.GetComponent<HousePassiveManager>() ? null : OtherBody(body);
+    var manager = body ? body.GetComponent<HousePassiveManager>() : null;
+    string missing = !body ? "House is dead" : manager ? null : OtherBody(body);
     try
     {
         switch (parts[0])
@@ -67,7 +68,7 @@ while ((line = Console.ReadLine()) != null)
                 int n = int.Parse(parts[1]);
                 if (n < 1 || n > 3) { Console.WriteLine("card slots are 1, 2 and 3"); break; }
                 var slot = new[] { locator.secondary, locator.utility, locator.special }[n - 1];
-                var card = Language.GetString(HouseCardDefs.cards[body.GetComponent<HousePassiveManager>().handCards[n - 1]].name);
+                var card = Language.GetString(HouseCardDefs.cards[manager.handCards[n - 1]].name);
                 var key = new[] { Config.CardSlot1, Config.CardSlot2, Config.CardSlot3 }[n - 1].Value.MainKey;
                 Console.WriteLine(Pressed(slot, parts[0] == "card" ? () => GameHost.Press(slot) : () => { Input.Press(key); Engine.Step(); }, "played " + card));
                 break;
