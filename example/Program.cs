@@ -21,7 +21,7 @@ var mods = Option("mods", "").Split(',', StringSplitOptions.RemoveEmptyEntries).
 GameHost.LoadPlugin<HousePlugin>(mods);
 var house = SurvivorCatalog.survivorDefs.First(s => s.bodyPrefab.name == "ValrodorHouse");
 var select = GameHost.OpenCharacterSelect(house);
-Engine.Step();
+Engine.Run(0.2f);
 Console.WriteLine("== Character select: " + Language.GetString(house.displayNameToken) + ", tab '" + HouseLoadoutOverview.OverviewButton.text + "'");
 foreach (var group in new[] { "Shots", "StandardSpread", "FullHouse", "Tarot" })
 {
@@ -99,7 +99,7 @@ while ((line = Console.ReadLine()) != null)
                 var def = SurvivorCatalog.survivorDefs.FirstOrDefault(s => s.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase) || s.bodyPrefab.name.Equals(parts[1], StringComparison.OrdinalIgnoreCase));
                 if (!def) { Console.WriteLine("no such survivor"); break; }
                 select.SelectSurvivor(def);
-                Engine.Step();
+                Engine.Run(0.2f);
                 Console.WriteLine($"selected {parts[1]}: tab '{HouseLoadoutOverview.OverviewButton.text}', cards panel shown: {HouseLoadoutOverview.OverviewPanel.activeSelf}");
                 break;
             case "stage": GameHost.StartStage(SceneCatalog.allSceneDefs[(Run.instance.stageClearCount + 1) % SceneCatalog.allSceneDefs.Length]); Engine.Run(0.6f); Console.WriteLine("stage " + Stage.instance.sceneDef.cachedName); break;

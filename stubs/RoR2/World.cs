@@ -296,6 +296,11 @@ namespace RoR2
         public static bool CheckRoll(float percentChance, float luck, CharacterMaster master) => CheckRoll(percentChance, master);
         public static string GetBestBodyName(GameObject body) => body && body.GetComponent<CharacterBody>() ? body.GetComponent<CharacterBody>().GetDisplayName() : "???";
         public static float Remap(float v, float a, float b, float c, float d) => c + (v - a) / (b - a) * (d - c);
+        public static NetworkUser LookUpBodyNetworkUser(CharacterBody body)
+        {
+            var controller = body && body.master ? body.master.playerCharacterMasterController : null;
+            return controller && controller.networkUser ? controller.networkUser : null;
+        }
     }
 
     public class EffectData

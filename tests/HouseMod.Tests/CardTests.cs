@@ -98,6 +98,11 @@ namespace HouseMod.Tests
             var (house, manager) = Play(35, 1);
             Assert.All(manager.roulleteAmmo, shot => Assert.Equal(7, shot));
             Assert.True(house.HasBuff(Buffs.Deuces) || house.HasBuff(Buffs.Flush) || house.HasBuff(Buffs.CupsBuff));
+
+            house = Game.StartRun(deck: 1);
+            Game.Manager(house).handCards = new[] { 35, 13, 13 };
+            Game.AsClient(() => { GameHost.Press(house.skillLocator.secondary); Engine.Run(1.2f); });
+            Assert.True(house.HasBuff(Buffs.Deuces) || house.HasBuff(Buffs.Flush) || house.HasBuff(Buffs.CupsBuff));
         }
 
         [Fact]
@@ -123,9 +128,11 @@ namespace HouseMod.Tests
             var house = Game.StartRun();
             new StageDetonateNetworkComponent { pos = Vector3.zero, rot = Quaternion.identity }.Send(NetworkDestination.Clients);
             Assert.NotNull(StageDetonate.instance);
+            Object.Instantiate(Assets.StageDetonationVFX); //the server's detonator reaching a client that made its own
             Engine.Run(1f);
             Assert.StartsWith("03:2", HouseGlobalHUDManager.StageDetonationTimer.text);
-            Assert.Contains(CharacterMaster.readOnlyInstancesList, m => m.name.StartsWith("BrotherHauntMaster"));
+            Assert.Single(CharacterMaster.readOnlyInstancesList, m => m.name.StartsWith("BrotherHauntMaster"));
+            Assert.True(HouseGlobalHUDManager.animator.GetBool("StageDetonate"));
             Engine.Run(210f);
             Assert.False(house && house.healthComponent.alive);
         }

@@ -240,6 +240,17 @@ namespace HouseMod.Tests
         }
 
         [Fact]
+        public void RussianRouletteWonOnTheFifthStageGivesThreeWhiteAndTwoGreenItems()
+        {
+            var (house, manager) = Start(17);
+            manager.random = new LoadedDice(sides => sides - 1);
+            Run.instance.stageClearCount = 4;
+            Play(house, 7f);
+            Assert.Equal(3, house.inventory.GetItemCount(ItemCatalog.tier1ItemList.Last()));
+            Assert.Equal(2, house.inventory.GetItemCount(ItemCatalog.tier2ItemList.Last()));
+        }
+
+        [Fact]
         public void WildcardPlaysItsRandomEffectsWithoutError()
         {
             for (int play = 0; play < 10; play++)
@@ -249,6 +260,19 @@ namespace HouseMod.Tests
                 Play(house, 2f);
                 AssertNoErrorLoggedSince(logged);
             }
+        }
+
+        [Fact]
+        public void WildcardsWildroomIsSpawnedByTheServerAlone()
+        {
+            var (house, manager) = Start(18);
+            manager.random = new LoadedDice(sides => sides == 3 ? 2 : 0);
+            Game.AsClient(() => Play(house, 2f));
+            Assert.False(SkillStates.House.WildRoom.instance);
+            Deal(house, 18);
+            Engine.Run(6f);
+            Play(house, 2f);
+            Assert.True(SkillStates.House.WildRoom.instance);
         }
 
         [Fact]

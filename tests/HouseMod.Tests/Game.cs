@@ -39,6 +39,22 @@ namespace HouseMod.Tests
         }
 
         public static HousePassiveManager Manager(CharacterBody house) => house.GetComponent<HousePassiveManager>();
+
+        /// <summary>Runs the action as on a remote client's machine: the server is not active there.</summary>
+        public static void AsClient(System.Action action)
+        {
+            UnityEngine.Networking.NetworkServer.active = false;
+            try { action(); }
+            finally { UnityEngine.Networking.NetworkServer.active = true; }
+        }
+    }
+
+    /// <summary>The passive manager's dice, loaded: a roll of n sides lands where the function says.</summary>
+    internal class LoadedDice : System.Random
+    {
+        private readonly System.Func<int, int> roll;
+        public LoadedDice(System.Func<int, int> roll) { this.roll = roll; }
+        public override int Next(int maxValue) => roll(maxValue);
     }
 
     [CollectionDefinition("game", DisableParallelization = true)]

@@ -80,6 +80,8 @@ namespace HouseMod.Tests
             Config.spadesFilterConfig.Value = "bdArmorBoost,bdCloak";
             Assert.Equal(new[] { "bdArmorBoost", "bdCloak" }, SevenOfSpades.filteredBuffs.Select(b => b.name).OrderBy(n => n));
             Config.spadesFilterConfig.Value = Config.spadesDefaultFilter;
+            Assert.Contains("bdVoidFogStrong", SevenOfSpades.filteredBuffsStrings);
+            Assert.Contains("bdBlinded", SevenOfSpades.filteredBuffsStrings);
 
             var negative = Config.CardColorNegative.Value;
             Config.CardColorNegative.Value = Color.blue;
@@ -99,7 +101,7 @@ namespace HouseMod.Tests
         {
             Game.Load();
             Assert.Equal("HouseIcon", RiskOfOptions.ModSettingsManager.modIcon.name);
-            Assert.Equal(17, RiskOfOptions.ModSettingsManager.options.Count);
+            Assert.Equal(18, RiskOfOptions.ModSettingsManager.options.Count);
             Assert.All(RiskOfOptions.ModSettingsManager.options, o => Assert.Contains(o.Entry, HousePlugin.instance.Config.Entries.Values));
         }
 
@@ -133,7 +135,7 @@ namespace HouseMod.Tests
         {
             Game.Load();
             var select = GameHost.OpenCharacterSelect(Game.House);
-            Engine.Step();
+            Engine.Run(0.2f);
             Assert.Equal(("Cards", true), (HouseLoadoutOverview.OverviewButton.text, HouseLoadoutOverview.OverviewPanel.activeSelf));
             var locator = HouseLoadoutOverview.OverviewPanel.GetComponent<ChildLocator>();
             var counts = new[] { "Shots", "StandardSpread", "FullHouse", "Tarot" }.Select(g => locator.FindChild(g).GetComponentsInChildren<TooltipComponent>().Length);

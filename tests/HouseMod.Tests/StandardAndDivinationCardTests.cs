@@ -157,6 +157,9 @@ namespace HouseMod.Tests
             Play(house, 1, 33);
             Assert.Equal(0, house.GetBuffCount(Buffs.Ante));
             Assert.Equal(3, MinionCount(house, "LunarExploderMaster"));
+            house.AddBuff(Buffs.Ante);
+            Play(house, 2, 33);
+            Assert.Equal(4, MinionCount(house, "LunarExploderMaster"));
             Assert.All(CharacterMaster.readOnlyInstancesList.Where(m => m.minionOwnership.ownerMaster == house.master), m => Assert.Equal(TeamIndex.Player, m.GetBody().teamComponent.teamIndex));
         }
 
@@ -198,6 +201,18 @@ namespace HouseMod.Tests
             int items = house.inventory.AllItems().Sum(i => i.Value);
             if (house.master.money == 0) Assert.Equal((0, 0), (hurt, items));
             else Assert.True((hurt, items) == (0, 0) || (hurt, items) == (2, 1), $"{hurt} enemies hurt, {items} items");
+        }
+
+        [Fact]
+        public void CashoutsGoldShotDealsSixTimesTheGoldToEveryEnemy()
+        {
+            var house = Game.StartRun(enemies: 0);
+            var golem = GameHost.SpawnMonster("GolemMaster", new Vector3(0, 0, 10f)).GetBody().healthComponent;
+            Game.Manager(house).random = new LoadedDice(sides => sides - 1);
+            house.master.GiveMoney(20);
+            Play(house, 0, 36);
+            Engine.Run(4f);
+            Assert.InRange(golem.fullHealth - golem.health, 20 * Cashout.goldToDamageRatio - 1f, 20 * Cashout.goldToDamageRatio);
         }
     }
 }

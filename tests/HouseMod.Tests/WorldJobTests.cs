@@ -70,6 +70,24 @@ namespace HouseMod.Tests
         }
 
         [Fact]
+        public void WildroomsTemporaryArtifactNeverEnablesABannedOne()
+        {
+            Game.StartRun();
+            foreach (var artifact in new[] { RoR2Content.Artifacts.Command, RoR2Content.Artifacts.Sacrifice })
+                RunArtifactManager.instance.SetArtifactEnabledServer(artifact, true);
+            ArtifactOfWildroom.SummonArtifactWildroom();
+            Engine.Step();
+            for (int i = 0; i < 5; i++) SpinWildroom(5);
+            for (int i = 0; i < 30; i++)
+            {
+                SpinWildroom(8);
+                Engine.Run(2.1f);
+            }
+            var banned = new[] { RoR2Content.Artifacts.Glass, RoR2Content.Artifacts.ShadowClone, RoR2Content.Artifacts.TeamDeath };
+            Assert.DoesNotContain(banned, RunArtifactManager.instance.IsArtifactEnabled);
+        }
+
+        [Fact]
         public void WildroomAmbryMovesTheRunToTheArtifactWorldWithHousesHud()
         {
             Game.StartRun(enemies: 2);

@@ -26,7 +26,7 @@ namespace HouseMod.SkillStates
 
             this.animator = base.GetModelAnimator();
             this.houseController = base.GetComponent<HouseController>();
-            localUser = LocalUserManager.readOnlyLocalUsersList[0];
+            localUser = Util.LookUpBodyNetworkUser(characterBody)?.localUser;
 
             foreach (EntityStateMachine i in base.gameObject.GetComponents<EntityStateMachine>())
             {
@@ -42,7 +42,7 @@ namespace HouseMod.SkillStates
 
         public override void Update()
         {
-            if(base.isAuthority && !localUser.isUIFocused)
+            if(base.isAuthority && localUser != null && !localUser.isUIFocused)
             {
                 if (Input.GetKeyDown(Config.CardSlot1.Value.MainKey))
                 {

@@ -106,6 +106,7 @@ namespace HouseMod.Modules
             ModSettingsManager.AddOption(new ColorOption(CardColorNegative));
             ModSettingsManager.AddOption(new ColorOption(CardColorNeutral));
             ModSettingsManager.AddOption(new ColorOption(CardColorRandom));
+            ModSettingsManager.AddOption(new ColorOption(CardColorControl));
         }
 
         private static void Hooks()
@@ -116,6 +117,7 @@ namespace HouseMod.Modules
             CardColorNegative.SettingChanged += ColourChange;
             CardColorNeutral.SettingChanged += ColourChange;
             CardColorRandom.SettingChanged += ColourChange;
+            CardColorControl.SettingChanged += ColourChange;
 
             hudScale.SettingChanged += HUDPositionChange;
             hudPositionX.SettingChanged += HUDPositionChange;
@@ -140,7 +142,7 @@ namespace HouseMod.Modules
                         i.color = CardColorNegative.Value;
                         break; 
                     case HouseCard.CardType.Neutral:
-                        i.color = CardColorNeutral.Value;
+                        i.color = i.skillstate is ControlCard ? CardColorControl.Value : CardColorNeutral.Value;
                         break; 
                     case HouseCard.CardType.Random:
                         i.color = CardColorRandom.Value;
@@ -167,7 +169,7 @@ namespace HouseMod.Modules
             }
         }
 
-        public static string spadesDefaultFilter = "Polymorphed,AstralStarbdVoidFogStrong,bdVoidFogMild,bdElementalRingsCooldown,bdBleeding,bdSuperBleed,bdEliteLunar,Perish Song,HeavyweightbdMULENetMysticsItems_TimePieceSlowFallingbdHakaibdBlinded,bdStrongerBurn,bdBearVoidCooldown,bdElementalRingVoidCooldown,bdVoidRaidCrabWardWipeFog,bdImmuneToDebuffCooldown,bdFracture,bdBlight,Reflect";
+        public static string spadesDefaultFilter = "Polymorphed,AstralStar,bdVoidFogStrong,bdVoidFogMild,bdElementalRingsCooldown,bdBleeding,bdSuperBleed,bdEliteLunar,Perish Song,Heavyweight,bdMULENetMysticsItems_TimePieceSlowFalling,bdHakai,bdBlinded,bdStrongerBurn,bdBearVoidCooldown,bdElementalRingVoidCooldown,bdVoidRaidCrabWardWipeFog,bdImmuneToDebuffCooldown,bdFracture,bdBlight,Reflect";
         static string mysteryShotDefaultFilter = "RedAffixMissileProjectile,CaptainScepterNukeIrradiate,LoaderHook,LunarSunProjectile,EngiMineDeployer";
     }
 }

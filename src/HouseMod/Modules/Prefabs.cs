@@ -52,6 +52,7 @@ namespace HouseMod.Modules
             ChildLocator childLocator = model.GetComponent<ChildLocator>();
 
             List<CharacterModel.RendererInfo> rendererInfos = new List<CharacterModel.RendererInfo>();
+            SkinnedMeshRenderer mainRenderer = null;
             foreach (CustomRendererInfo info in rendererInfo)
             {
                 Transform child = childLocator.FindChild(info.childName);
@@ -62,6 +63,7 @@ namespace HouseMod.Modules
                 }
                 Renderer renderer = child.GetComponent<Renderer>();
                 renderer.material = info.material;
+                if (info == rendererInfo[mainRendererIndex]) { mainRenderer = renderer as SkinnedMeshRenderer; }
                 rendererInfos.Add(new CharacterModel.RendererInfo
                 {
                     renderer = renderer,
@@ -71,7 +73,7 @@ namespace HouseMod.Modules
             }
 
             characterModel.baseRendererInfos = rendererInfos.ToArray();
-            characterModel.mainSkinnedMeshRenderer = characterModel.baseRendererInfos[mainRendererIndex].renderer as SkinnedMeshRenderer;
+            characterModel.mainSkinnedMeshRenderer = mainRenderer;
         }
 
         internal static GameObject CreateDisplayPrefab(string displayName, GameObject prefab)

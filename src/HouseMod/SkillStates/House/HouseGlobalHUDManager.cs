@@ -96,6 +96,7 @@ namespace HouseMod.SkillStates.House
         private void Awake()
         {
             Singleton();
+            if (instance != this) { return; }
 
             random = new System.Random();
 

@@ -33,8 +33,11 @@ namespace HouseMod.SkillStates.House
             if (activating)
             {
                 cooldown -= Time.fixedDeltaTime;
-                activating = false;
-                SetCardOverviewDelayed();
+                if (cooldown <= 0)
+                {
+                    activating = false;
+                    SetCardOverviewDelayed();
+                }
             }
         }
 

@@ -759,6 +759,10 @@ namespace HouseMod.SkillStates.House
 
         private void Teleportation()
         {
+            if (!NetworkServer.active)
+            {
+                return;
+            }
             //Try get navegraph nodes
             NodeGraph.Node[] nodes = SceneInfo.instance.groundNodes.nodes;
 
@@ -814,6 +818,10 @@ namespace HouseMod.SkillStates.House
 
         private void VehicleMadness()
         {
+            if (!NetworkServer.active)
+            {
+                return;
+            }
             //for all teams
             for (int t = -10; t < 20; t++)
             {
@@ -880,6 +888,10 @@ namespace HouseMod.SkillStates.House
         }
         private void HouseParty()
         {
+            if (!NetworkServer.active)
+            {
+                return;
+            }
             //for all teams
             for (int t = -10; t < 20; t++)
             {
@@ -1120,6 +1132,7 @@ namespace HouseMod.SkillStates.House
 
                 if(artifactDef == RoR2Content.Artifacts.TeamDeath || artifactDef == RoR2Content.Artifacts.ShadowClone || artifactDef == RoR2Content.Artifacts.Glass)
                 {
+                    artifactDef = null;
                     RandomArtifact();
                 }
                 else

@@ -209,28 +209,31 @@ namespace HouseMod.SkillStates.House.Cards
 
 						for (int i = 0; i < 3; i++)
 						{
-							ItemIndex ii = (ItemIndex)(-1);
-							switch (tierQuantities[i])
+							for (int q = 0; q < tierQuantities[i]; q++)
 							{
-								case 1:
-									ii =
-										ItemCatalog.tier1ItemList[this.passiveManager.random.Next(ItemCatalog.tier1ItemList.Count)];
-									break;
-								case 2:
-									ii =
-										ItemCatalog.tier2ItemList[this.passiveManager.random.Next(ItemCatalog.tier2ItemList.Count)];
-									break;
-								case 3:
-									ii =
-										ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
-									break;
-							}
-							if (ii != (ItemIndex)(-1))
-							{
-								UniquePickup up2 = new UniquePickup();
-								up2.pickupIndex = PickupCatalog.FindPickupIndex(ii);
-								inventory.GiveItemPermanent(ii, 1);
-								GenericPickupController.SendPickupMessage(base.characterBody.master, up2);
+								ItemIndex ii = (ItemIndex)(-1);
+								switch (i + 1)
+								{
+									case 1:
+										ii =
+											ItemCatalog.tier1ItemList[this.passiveManager.random.Next(ItemCatalog.tier1ItemList.Count)];
+										break;
+									case 2:
+										ii =
+											ItemCatalog.tier2ItemList[this.passiveManager.random.Next(ItemCatalog.tier2ItemList.Count)];
+										break;
+									case 3:
+										ii =
+											ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
+										break;
+								}
+								if (ii != (ItemIndex)(-1))
+								{
+									UniquePickup up2 = new UniquePickup();
+									up2.pickupIndex = PickupCatalog.FindPickupIndex(ii);
+									inventory.GiveItemPermanent(ii, 1);
+									GenericPickupController.SendPickupMessage(base.characterBody.master, up2);
+								}
 							}
 						}
 

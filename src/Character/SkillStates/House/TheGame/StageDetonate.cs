@@ -31,6 +31,7 @@ namespace HouseMod.SkillStates.House
             {
                 Debug.LogError("[HouseError] There can only be one StageDetonate!!!!!!!");
                 Destroy(this.gameObject);
+                return;
             }
             instance = this;
             timeUntilDetonation = BaseTimeUntilDetonation;
@@ -44,6 +45,7 @@ namespace HouseMod.SkillStates.House
 
         void OnDestroy()
         {
+            if (instance != this) { return; }
             HouseGlobalHUDManager.animator.SetBool("StageDetonate", false);
         }
 

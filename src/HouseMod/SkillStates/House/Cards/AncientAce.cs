@@ -1,7 +1,6 @@
 using HouseMod.Modules;
 using HouseMod.SkillStates.House.TheGame;
 using RoR2;
-using UnityEngine.Networking;
 
 namespace HouseMod.SkillStates.House.Cards
 {
@@ -33,9 +32,9 @@ namespace HouseMod.SkillStates.House.Cards
         public override void OnActivate()
         {
             base.OnActivate();
-            if (NetworkServer.active && grantedBuff)
+            if (isAuthority && grantedBuff)
             {
-                characterBody.AddTimedBuff(grantedBuff, buffDuration);
+                characterBody.AddTimedBuffAuthority(grantedBuff.buffIndex, buffDuration);
             }
         }
     }

@@ -182,7 +182,7 @@ namespace HouseMod.SkillStates.House.Cards
                                 CharacterBody characterBody2 = teamComponent.gameObject.GetComponent<CharacterBody>();
                                 if ((bool)characterBody2 && (bool)characterBody2.healthComponent)
                                 {
-                                    damageInfo.damage = characterBody.master.money;
+                                    damageInfo.damage = (float)mon * goldToDamageRatio;
                                     damageInfo.position = characterBody2.corePosition;
                                     characterBody2.healthComponent.TakeDamage(damageInfo);
                                 }

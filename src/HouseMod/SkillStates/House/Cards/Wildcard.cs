@@ -191,7 +191,7 @@ namespace HouseMod.SkillStates.House.Cards
                 int r = random.Next(5) + 1;//grant 1-5 random buffs.
                 for (int i = 0; i < r; i++)
                 {
-                    buffList.Add(BuffCatalog.buffDefs[random.Next(BuffCatalog.buffDefs.Length - 1)]);
+                    buffList.Add(BuffCatalog.buffDefs[random.Next(BuffCatalog.buffDefs.Length)]);
                 }
             }
 
@@ -350,12 +350,12 @@ namespace HouseMod.SkillStates.House.Cards
 
         private void RandomSummonEffect(System.Random random)
         {
-            GameObject masterPrefab = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length - 1)].gameObject;
+            GameObject masterPrefab = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length)].gameObject;
             GameObject summon = UnityEngine.Object.Instantiate(masterPrefab, base.transform.position, Quaternion.identity);
             CharacterMaster masterComp = summon.GetComponent<CharacterMaster>();
             masterComp.teamIndex = (TeamIndex)(sbyte)random.Next(5);//0-neutral, 1-player, 2-monster, 3-lunar, 4-void
 
-            masterComp.inventory.SetEquipmentIndex(EquipmentCatalog.equipmentDefs[random.Next(EquipmentCatalog.equipmentDefs.Length - 1)].equipmentIndex, false);
+            masterComp.inventory.SetEquipmentIndex(EquipmentCatalog.equipmentDefs[random.Next(EquipmentCatalog.equipmentDefs.Length)].equipmentIndex, false);
             if (random.Next(2) == 0)
             {
                 int r = random.Next(10) + 1;//add 1-10 items
@@ -418,7 +418,7 @@ namespace HouseMod.SkillStates.House.Cards
 
         private void RandomTransformEffect(System.Random random)
         {
-            string bodyName = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length - 1)].bodyPrefab.name;
+            string bodyName = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length)].bodyPrefab.name;
             Debug.Log("[HouseMessage] transforming to: " + bodyName);
             characterBody.master.TransformBody(bodyName);
             characterBody.master.bodyPrefab = Modules.Survivors.House.characterPrefab;
@@ -602,8 +602,11 @@ namespace HouseMod.SkillStates.House.Cards
             Debug.Log("[HouseMessage] Wildroom Start");
             if (!WildRoom.instance)
             {
-                var madness = UnityEngine.Object.Instantiate(Assets.WildRoomVFX, transform.position, transform.rotation);
-                NetworkServer.Spawn(madness);
+                if (NetworkServer.active)
+                {
+                    var madness = UnityEngine.Object.Instantiate(Assets.WildRoomVFX, transform.position, transform.rotation);
+                    NetworkServer.Spawn(madness);
+                }
             }
             else
             {

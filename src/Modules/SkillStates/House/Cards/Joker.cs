@@ -194,6 +194,7 @@ namespace HouseMod.SkillStates.House.Cards
                 if (directorCard == null)
                 {
                     Debug.Log("[HouseError] Could not find appropriate spawn card for Combat Shrine");
+                    return;
                 }
 
                 activeCombatDirector.CombatShrineActivation(base.GetComponent<Interactor>(), 80f * Stage.instance.entryDifficultyCoefficient * 1.5f, directorCard);

@@ -42,6 +42,7 @@ namespace HouseMod.SkillStates.House.Cards
                     if (survivorBody == null)
                     {
                         Debug.LogError("Error 1");
+                        return;
                     }
                     MasterCatalog.MasterIndex masterIndex = MasterCatalog.FindAiMasterIndexForBody(survivorBody.bodyIndex);
                     GameObject masterPrefab;
@@ -50,6 +51,7 @@ namespace HouseMod.SkillStates.House.Cards
                     if (masterPrefab == null)
                     {
                         Debug.LogError("Error 3");
+                        return;
                     }
                     cm = SpawnMonster(masterPrefab);
                     cm.inventory.GiveItemPermanent(RoR2Content.Items.HealthDecay, SurvivorDuration);
@@ -73,7 +75,7 @@ namespace HouseMod.SkillStates.House.Cards
                     int exploderCount = Mathf.FloorToInt(anteCost / (AnteCostGolem / 4));
                     int leftovers = anteCost % Mathf.CeilToInt(AnteCostGolem / 4);
 
-                    for (int i = 0; i < exploderCount; i++)
+                    for (int i = 0; i < exploderCount + (leftovers > 0 ? 1 : 0); i++)
                     {
                         int timeAmount = i == exploderCount ? leftovers * Mathf.CeilToInt(ExploderDuration / (AnteCostGolem / 4)) : ExploderDuration;
                         timeAmount = exploderCount == 0 ? ExploderDuration : timeAmount;
@@ -109,6 +111,8 @@ namespace HouseMod.SkillStates.House.Cards
             ));
 
             Vector3 spawnPos = placeholder ? placeholder.transform.position : (base.characterBody.footPosition);
+            UnityEngine.Object.Destroy(placeholder);
+            UnityEngine.Object.Destroy(spawnCard);
 
             GameObject masterPrefab = masterPrefabInput;
             GameObject minion = UnityEngine.Object.Instantiate(masterPrefab, spawnPos, Quaternion.identity);

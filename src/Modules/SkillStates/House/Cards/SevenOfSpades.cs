@@ -135,7 +135,7 @@ namespace HouseMod.SkillStates.House.Cards
                             i = 0;
                         }
                     }
-                    if (buffInstance.isDebuff)
+                    if (buffInstance.isDebuff || filteredBuffs.Contains(buffInstance))
                     {
                         buffInstance = Modules.Buffs.Lucky7buff; //fall back to prevent player sabotage with altFiles
                         Debug.Log("[HouseMessage] exceeded the maximum number of rerolls, and is defaulting to Lucky7s");

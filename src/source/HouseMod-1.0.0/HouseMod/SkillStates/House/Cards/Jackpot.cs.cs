@@ -135,7 +135,7 @@ namespace HouseMod.SkillStates.House.Cards
                     }
                 }
 
-                if (buffChosen.isDebuff)
+                if (buffChosen.isDebuff || SevenOfSpades.filteredBuffs.Contains(buffChosen))
                 {
                     buffChosen = Buffs.Lucky7buff;
                     Debug.Log("[HouseMessage] Jackpot exceeded the maximum number of rerolls, and is defaulting to Lucky7s");
