@@ -52,8 +52,7 @@ namespace HouseMod.SkillStates.House
         void FixedUpdate()
         {
             timeUntilDetonation -= Time.fixedDeltaTime;
-            string d = TimeSpan.FromSeconds(Mathf.Max(timeUntilDetonation, 0)).ToString(@"mm\:ss\:ff");
-            timer.text = d;
+            timer.text = TimeSpan.FromSeconds(Mathf.Max(timeUntilDetonation, 0)).ToString(@"mm\:ss\:ff");
             if(timeUntilDetonation <= 0 && !fired)
             {
                 fired = true;
@@ -99,13 +98,13 @@ namespace HouseMod.SkillStates.House
             if (NetworkServer.active)
             {
                 GameObject masterMMH = RoR2.MasterCatalog.FindMasterPrefab("BrotherHauntMaster");
-                GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(masterMMH, base.transform.position, Quaternion.identity);
-                CharacterMaster component = gameObject.GetComponent<CharacterMaster>();
-                NetworkServer.Spawn(gameObject);
-                component.SpawnBody(this.transform.position, Quaternion.identity);
+                GameObject hauntObject = UnityEngine.Object.Instantiate<GameObject>(masterMMH, base.transform.position, Quaternion.identity);
+                CharacterMaster hauntMaster = hauntObject.GetComponent<CharacterMaster>();
+                NetworkServer.Spawn(hauntObject);
+                hauntMaster.SpawnBody(this.transform.position, Quaternion.identity);
 
-                component.inventory.GiveItemPermanent(RoR2Content.Items.InvadingDoppelganger.itemIndex, 1);
-                component.inventory.GiveItemPermanent(RoR2Content.Items.Ghost.itemIndex, 1);
+                hauntMaster.inventory.GiveItemPermanent(RoR2Content.Items.InvadingDoppelganger.itemIndex, 1);
+                hauntMaster.inventory.GiveItemPermanent(RoR2Content.Items.Ghost.itemIndex, 1);
             }
         }
     }
