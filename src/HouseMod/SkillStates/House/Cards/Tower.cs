@@ -99,7 +99,7 @@ namespace HouseMod.SkillStates.House.Cards
             monsterCharMaster.inventory.SetEquipmentIndex(RoR2Content.Equipment.AffixPoison.equipmentIndex);         //give it the affix poison
             monsterCharMaster.inventory.GiveItemPermanent(RoR2Content.Items.InvadingDoppelganger);                  //give it doppleganger
             monsterCharMaster.inventory.GiveItemPermanent(RoR2Content.Items.CutHp, 5);                              //five stage item mult
-            monsterCharMaster.inventory.GiveItemPermanent(RoR2Content.Items.BoostDamage, (int)(10 * 3));
+            monsterCharMaster.inventory.GiveItemPermanent(RoR2Content.Items.BoostDamage, 10 * 3);
             monsterCharMaster.isBoss = true;
             NetworkServer.Spawn(monster);                                                                           //summon the monster
             monsterCharMaster.SpawnBody(SpawnPosition, Quaternion.identity);                                        //spawn the body at the location
@@ -179,9 +179,7 @@ namespace HouseMod.SkillStates.House.Cards
         }
         void StageDetonator()
         {
-            bool shouldTheWorm = StageDetonate.instance ? true : false;
-
-            if (!shouldTheWorm)
+            if (!StageDetonate.instance)
                 new StageDetonateNetworkComponent { pos = this.transform.position, rot = this.transform.rotation }.Send(R2API.Networking.NetworkDestination.Clients);
             else
                 TheWorm();
