@@ -531,7 +531,7 @@ namespace HouseMod.SkillStates.House
                 for (int t = -10; t < 20; t++)
                 {
                     //get team members
-                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                     //for all team members
                     for (int m = members.Count - 1; m >= 0; m--)
                     {
@@ -610,7 +610,7 @@ namespace HouseMod.SkillStates.House
                 for (int t = -10; t < 20; t++)
                 {
                     //get team members
-                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                     //for all team members
                     for (int m = members.Count - 1; m >= 0; m--)
                     {
@@ -691,7 +691,7 @@ namespace HouseMod.SkillStates.House
                 for (int t = -10; t < 20; t++)
                 {
                     //get team members
-                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                    ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                     //for all team members
                     for (int m = members.Count - 1; m >= 0; m--)
                     {
@@ -770,7 +770,7 @@ namespace HouseMod.SkillStates.House
             for (int t = -10; t < 20; t++)
             {
                 //get team members
-                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                 //for all team members
                 for (int m = members.Count - 1; m >= 0; m--)
                 {
@@ -826,7 +826,7 @@ namespace HouseMod.SkillStates.House
             for (int t = -10; t < 20; t++)
             {
                 //get team members
-                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                 //for all team members
                 for (int m = members.Count - 1; m >= 0; m--)
                 {
@@ -896,7 +896,7 @@ namespace HouseMod.SkillStates.House
             for (int t = -10; t < 20; t++)
             {
                 //get team members
-                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                 //for all team members
                 for (int m = members.Count - 1; m >= 0; m--)
                 {
@@ -1382,7 +1382,7 @@ namespace HouseMod.SkillStates.House
             for (int t = -10; t < 20; t++)
             {
                 //get team members
-                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)t);
+                ReadOnlyCollection<TeamComponent> members = TeamComponent.GetTeamMembers((TeamIndex)t);
                 //for all team members
                 for (int m = members.Count - 1; m >= 0; m--)
                 {
