@@ -160,7 +160,7 @@ namespace HouseMod.SkillStates.House.Cards
                     DamageInfo damageInfo = new DamageInfo
                     {
                         attacker = gameObject,
-                        damage = (float)mon * goldToDamageRatio,
+                        damage = mon * goldToDamageRatio,
                         force = Vector3.zero,
                         crit = false,
                         damageColorIndex = DamageColorIndex.Default,
@@ -173,16 +173,16 @@ namespace HouseMod.SkillStates.House.Cards
                     Inventory inventory;
                     for (int i = -10; i < 20; i++)
                     {
-                        if ((sbyte)i != (int)GetTeam())
+                        if (i != (int)GetTeam())
                         {
-                            ReadOnlyCollection<TeamComponent> teamMembers = TeamComponent.GetTeamMembers((TeamIndex)(sbyte)i);
+                            ReadOnlyCollection<TeamComponent> teamMembers = TeamComponent.GetTeamMembers((TeamIndex)i);
                             for (int j = teamMembers.Count - 1; j >= 0; j--)
                             {
                                 TeamComponent teamComponent = teamMembers[j];
                                 CharacterBody characterBody2 = teamComponent.gameObject.GetComponent<CharacterBody>();
-                                if ((bool)characterBody2 && (bool)characterBody2.healthComponent)
+                                if (characterBody2 && characterBody2.healthComponent)
                                 {
-                                    damageInfo.damage = (float)mon * goldToDamageRatio;
+                                    damageInfo.damage = mon * goldToDamageRatio;
                                     damageInfo.position = characterBody2.corePosition;
                                     characterBody2.healthComponent.TakeDamage(damageInfo);
                                 }
@@ -190,7 +190,7 @@ namespace HouseMod.SkillStates.House.Cards
                         }
                     }
                     inventory = characterBody.master.inventory;
-                    if (acesneedchanging > 0 && (bool)inventory)
+                    if (acesneedchanging > 0 && inventory)
                     {
                         ItemIndex itemToGrant;
                         switch (acesneedchanging)

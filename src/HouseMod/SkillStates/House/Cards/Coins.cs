@@ -21,7 +21,7 @@ namespace HouseMod.SkillStates.House.Cards
             cardActivationSFX = "HouseCard_Coins";
             if (isAuthority)
             {
-                calculatedCost = Mathf.FloorToInt((float)characterBody.master.money * goldCostFraction);
+                calculatedCost = Mathf.FloorToInt(characterBody.master.money * goldCostFraction);
             }
         }
         public override void OnActivate()

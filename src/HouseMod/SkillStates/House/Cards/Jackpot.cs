@@ -95,7 +95,7 @@ namespace HouseMod.SkillStates.House.Cards
         }
         private void Diamonds()
         {
-            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)((float)scaledGold * passiveManager.costScaler)); }
+            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)(scaledGold * passiveManager.costScaler)); }
         }
 
         private void Clubs()

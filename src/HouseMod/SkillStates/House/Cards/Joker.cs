@@ -26,7 +26,7 @@ namespace HouseMod.SkillStates.House.Cards
             if (isAuthority)
             {
                 result = passiveManager.random.Next(5);
-                calculatedCost = Mathf.FloorToInt((float)characterBody.master.money * goldCostFraction);
+                calculatedCost = Mathf.FloorToInt(characterBody.master.money * goldCostFraction);
             }
             switch (result)
             {

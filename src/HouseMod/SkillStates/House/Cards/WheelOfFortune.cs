@@ -84,7 +84,7 @@ namespace HouseMod.SkillStates.House.Cards
 			if (NetworkServer.active)
 			{
 				//Hard-coded difficulty-scaled thresholds.
-				float moneyCount = (float)base.characterBody.master.money;
+				float moneyCount = base.characterBody.master.money;
 
 				int itemLoss = 0;//0 - 1 - 2 - 3 tiered item loss
 				if (moneyCount > passiveManager.GetDifficultyScaledCost(50)) { itemLoss = 1; }

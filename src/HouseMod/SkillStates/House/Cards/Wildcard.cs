@@ -353,7 +353,7 @@ namespace HouseMod.SkillStates.House.Cards
             GameObject masterPrefab = MasterCatalog.aiMasterPrefabs[random.Next(MasterCatalog.aiMasterPrefabs.Length)].gameObject;
             GameObject summon = UnityEngine.Object.Instantiate(masterPrefab, base.transform.position, Quaternion.identity);
             CharacterMaster masterComp = summon.GetComponent<CharacterMaster>();
-            masterComp.teamIndex = (TeamIndex)(sbyte)random.Next(5);//0-neutral, 1-player, 2-monster, 3-lunar, 4-void
+            masterComp.teamIndex = (TeamIndex)random.Next(5);//0-neutral, 1-player, 2-monster, 3-lunar, 4-void
 
             masterComp.inventory.SetEquipmentIndex(EquipmentCatalog.equipmentDefs[random.Next(EquipmentCatalog.equipmentDefs.Length)].equipmentIndex, false);
             if (random.Next(2) == 0)
@@ -586,7 +586,7 @@ namespace HouseMod.SkillStates.House.Cards
             Vector3 position = nodes[random.Next(nodes.Length)].position;
             TeleportHelper.TeleportBody(characterBody, position, true);
             GameObject teleportEffectPrefab = Run.instance.GetTeleportEffectPrefab(characterBody.gameObject);
-            if ((bool)teleportEffectPrefab)
+            if (teleportEffectPrefab)
             {
                 EffectManager.SimpleEffect(teleportEffectPrefab, position, Quaternion.identity, transmit: true);
             }
