@@ -170,7 +170,6 @@ namespace HouseMod.SkillStates.House.Cards
                         procCoefficient = 1,
                         procChainMask = default
                     };
-                    Inventory inventory;
                     for (int i = -10; i < 20; i++)
                     {
                         if (i != (int)GetTeam())
@@ -189,7 +188,7 @@ namespace HouseMod.SkillStates.House.Cards
                             }
                         }
                     }
-                    inventory = characterBody.master.inventory;
+                    Inventory inventory = characterBody.master.inventory;
                     if (acesneedchanging > 0 && inventory)
                     {
                         ItemIndex itemToGrant;

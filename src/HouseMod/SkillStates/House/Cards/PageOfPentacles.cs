@@ -45,15 +45,13 @@ namespace HouseMod.SkillStates.House.Cards
                         return;
                     }
                     MasterCatalog.MasterIndex masterIndex = MasterCatalog.FindAiMasterIndexForBody(survivorBody.bodyIndex);
-                    GameObject masterPrefab;
-                    CharacterMaster cm;
-                    masterPrefab = MasterCatalog.GetMasterPrefab(masterIndex);
+                    GameObject masterPrefab = MasterCatalog.GetMasterPrefab(masterIndex);
                     if (masterPrefab == null)
                     {
                         Debug.LogError("Error 3");
                         return;
                     }
-                    cm = SpawnMonster(masterPrefab);
+                    CharacterMaster cm = SpawnMonster(masterPrefab);
                     cm.inventory.GiveItemPermanent(RoR2Content.Items.HealthDecay, SurvivorDuration);
                 }
                 else if (anteCost == 0)
@@ -91,7 +89,7 @@ namespace HouseMod.SkillStates.House.Cards
             return SpawnMonster(MasterCatalog.FindMasterPrefab(masterPrefabString));
         }
 
-        private CharacterMaster SpawnMonster(GameObject masterPrefabInput)
+        private CharacterMaster SpawnMonster(GameObject masterPrefab)
         {
             SpawnCard spawnCard = ScriptableObject.CreateInstance<SpawnCard>();
             spawnCard.hullSize = HullClassification.Human;
@@ -114,7 +112,6 @@ namespace HouseMod.SkillStates.House.Cards
             UnityEngine.Object.Destroy(placeholder);
             UnityEngine.Object.Destroy(spawnCard);
 
-            GameObject masterPrefab = masterPrefabInput;
             GameObject minion = UnityEngine.Object.Instantiate(masterPrefab, spawnPos, Quaternion.identity);
             CharacterMaster component = minion.GetComponent<CharacterMaster>();
             component.teamIndex = base.characterBody.teamComponent.teamIndex;
