@@ -178,12 +178,12 @@ namespace HouseMod.SkillStates.House.Cards
                             for (int j = teamMembers.Count - 1; j >= 0; j--)
                             {
                                 TeamComponent teamComponent = teamMembers[j];
-                                CharacterBody characterBody2 = teamComponent.gameObject.GetComponent<CharacterBody>();
-                                if (characterBody2 && characterBody2.healthComponent)
+                                CharacterBody victimBody = teamComponent.gameObject.GetComponent<CharacterBody>();
+                                if (victimBody && victimBody.healthComponent)
                                 {
                                     damageInfo.damage = mon * goldToDamageRatio;
-                                    damageInfo.position = characterBody2.corePosition;
-                                    characterBody2.healthComponent.TakeDamage(damageInfo);
+                                    damageInfo.position = victimBody.corePosition;
+                                    victimBody.healthComponent.TakeDamage(damageInfo);
                                 }
                             }
                         }

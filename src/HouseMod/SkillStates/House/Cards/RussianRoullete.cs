@@ -203,48 +203,48 @@ namespace HouseMod.SkillStates.House.Cards
 
 						Inventory inventory = base.characterBody.master.inventory;
 						int currentStageVal = Run.instance.stageClearCount + 1;
-						int val = (NetworkServer.connections.Count <= 1) ? (3) : (2);//Number of items to give. Lower in multiplayer to prevent sharing.
+						int maxItemsPerTier = (NetworkServer.connections.Count <= 1) ? (3) : (2);//Number of items to give. Lower in multiplayer to prevent sharing.
 
-						int[] tierQuantities = new int[3]{Mathf.Min(currentStageVal, val), Mathf.Min(currentStageVal - 3, val) ,Mathf.Min(currentStageVal - 6, val)};
+						int[] tierQuantities = new int[3]{Mathf.Min(currentStageVal, maxItemsPerTier), Mathf.Min(currentStageVal - 3, maxItemsPerTier) ,Mathf.Min(currentStageVal - 6, maxItemsPerTier)};
 
 						for (int i = 0; i < 3; i++)
 						{
 							for (int q = 0; q < tierQuantities[i]; q++)
 							{
-								ItemIndex ii = (ItemIndex)(-1);
+								ItemIndex itemToGive = (ItemIndex)(-1);
 								switch (i + 1)
 								{
 									case 1:
-										ii =
+										itemToGive =
 											ItemCatalog.tier1ItemList[this.passiveManager.random.Next(ItemCatalog.tier1ItemList.Count)];
 										break;
 									case 2:
-										ii =
+										itemToGive =
 											ItemCatalog.tier2ItemList[this.passiveManager.random.Next(ItemCatalog.tier2ItemList.Count)];
 										break;
 									case 3:
-										ii =
+										itemToGive =
 											ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
 										break;
 								}
-								if (ii != (ItemIndex)(-1))
+								if (itemToGive != (ItemIndex)(-1))
 								{
-									UniquePickup up2 = new UniquePickup();
-									up2.pickupIndex = PickupCatalog.FindPickupIndex(ii);
-									inventory.GiveItemPermanent(ii, 1);
-									GenericPickupController.SendPickupMessage(base.characterBody.master, up2);
+									UniquePickup grantedPickup = new UniquePickup();
+									grantedPickup.pickupIndex = PickupCatalog.FindPickupIndex(itemToGive);
+									inventory.GiveItemPermanent(itemToGive, 1);
+									GenericPickupController.SendPickupMessage(base.characterBody.master, grantedPickup);
 								}
 							}
 						}
 
 						//Drop a random tier 3 item
 						ItemIndex targetItem = ItemCatalog.tier3ItemList[(this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count))];
-						UniquePickup up = new UniquePickup
+						UniquePickup droppedPickup = new UniquePickup
 						{
 							pickupIndex = PickupCatalog.FindPickupIndex(targetItem)
 						};
-						up.decayValue = 1f;
-						PickupDropletController.CreatePickupDroplet(up, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
+						droppedPickup.decayValue = 1f;
+						PickupDropletController.CreatePickupDroplet(droppedPickup, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
 
 						ReviveDeadTeammates();
 					}

@@ -119,12 +119,12 @@ namespace HouseMod.SkillStates.House.Cards
 						return;
 					}
 
-					UniquePickup up = new UniquePickup
+					UniquePickup pickup = new UniquePickup
 					{
 						pickupIndex = PickupCatalog.FindPickupIndex(targetItem)
 					};
-					up.decayValue = 1f;
-					PickupDropletController.CreatePickupDroplet(up, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
+					pickup.decayValue = 1f;
+					PickupDropletController.CreatePickupDroplet(pickup, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
 				}
 			}
 		}
