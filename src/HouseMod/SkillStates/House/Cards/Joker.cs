@@ -160,10 +160,10 @@ namespace HouseMod.SkillStates.House.Cards
         {
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 5;
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Snake;
                 for (int i = numberOfBullets; i > 0; i--)
                 {
-                    passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = 5;
+                    passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = (int)HouseShotDefs.ShotEnum.Snake;
                 }
                 passiveManager.Shuffle(passiveManager.roulleteOrder);
                 if (base.characterBody.isPlayerControlled)

@@ -63,7 +63,7 @@ namespace HouseMod.SkillStates.House.Cards
                 {
                     anteCost = Mathf.Min(anteCost, AnteCostGolem);
 
-                    if (anteCost == 10)
+                    if (anteCost == AnteCostGolem)
                     {
                         anteCost -= Mathf.FloorToInt(AnteCostGolem / 4);
 

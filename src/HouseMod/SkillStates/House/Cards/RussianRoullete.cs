@@ -211,7 +211,7 @@ namespace HouseMod.SkillStates.House.Cards
 						{
 							for (int q = 0; q < tierQuantities[i]; q++)
 							{
-								ItemIndex itemToGive = (ItemIndex)(-1);
+								ItemIndex itemToGive = ItemIndex.None;
 								switch (i + 1)
 								{
 									case 1:
@@ -227,7 +227,7 @@ namespace HouseMod.SkillStates.House.Cards
 											ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
 										break;
 								}
-								if (itemToGive != (ItemIndex)(-1))
+								if (itemToGive != ItemIndex.None)
 								{
 									UniquePickup grantedPickup = new UniquePickup();
 									grantedPickup.pickupIndex = PickupCatalog.FindPickupIndex(itemToGive);

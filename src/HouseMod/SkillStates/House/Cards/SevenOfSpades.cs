@@ -93,7 +93,7 @@ namespace HouseMod.SkillStates.House.Cards
             cardActivationSFX = "HouseCard_Spades";
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 2; //spades tell you what bullet comes next
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Piercing; //spades tell you what bullet comes next
 
                 if (base.characterBody.isPlayerControlled)
                 {

@@ -98,7 +98,7 @@ namespace HouseMod.SkillStates.House.Cards
 				Inventory characterInventory = base.characterBody.master.inventory;
 				if (itemLoss > 0 && characterInventory)
 				{
-					ItemIndex targetItem = (ItemIndex)(-1);
+					ItemIndex targetItem = ItemIndex.None;
 					switch (itemLoss)
 					{
 						case 1:
@@ -114,7 +114,7 @@ namespace HouseMod.SkillStates.House.Cards
 								ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
 							break;
 					}
-					if (targetItem == (ItemIndex)(-1))//Check for failure.
+					if (targetItem == ItemIndex.None)//Check for failure.
 					{
 						return;
 					}
