@@ -95,15 +95,15 @@ namespace HouseMod.SkillStates.House.Cards
         }
         private void Diamonds()
         {
-            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)((float)scaledGold * passiveManager.costScaler)); }
+            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)(scaledGold * passiveManager.costScaler)); }
         }
 
         private void Clubs()
         {
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 4;
-                for (int i = numberOfBullets; i > 0; i--) { passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = 7; }
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Double;
+                for (int i = numberOfBullets; i > 0; i--) { passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = (int)HouseShotDefs.ShotEnum.Mystery; }
                 passiveManager.Shuffle(passiveManager.roulleteOrder);
 
                 if (characterBody.isPlayerControlled)

@@ -84,7 +84,7 @@ namespace HouseMod.SkillStates.House.Cards
 			if (NetworkServer.active)
 			{
 				//Hard-coded difficulty-scaled thresholds.
-				float moneyCount = (float)base.characterBody.master.money;
+				float moneyCount = base.characterBody.master.money;
 
 				int itemLoss = 0;//0 - 1 - 2 - 3 tiered item loss
 				if (moneyCount > passiveManager.GetDifficultyScaledCost(50)) { itemLoss = 1; }
@@ -98,7 +98,7 @@ namespace HouseMod.SkillStates.House.Cards
 				Inventory characterInventory = base.characterBody.master.inventory;
 				if (itemLoss > 0 && characterInventory)
 				{
-					ItemIndex targetItem = (ItemIndex)(-1);
+					ItemIndex targetItem = ItemIndex.None;
 					switch (itemLoss)
 					{
 						case 1:
@@ -114,17 +114,17 @@ namespace HouseMod.SkillStates.House.Cards
 								ItemCatalog.tier3ItemList[this.passiveManager.random.Next(ItemCatalog.tier3ItemList.Count)];
 							break;
 					}
-					if (targetItem == (ItemIndex)(-1))//Check for failure.
+					if (targetItem == ItemIndex.None)//Check for failure.
 					{
 						return;
 					}
 
-					UniquePickup up = new UniquePickup
+					UniquePickup pickup = new UniquePickup
 					{
 						pickupIndex = PickupCatalog.FindPickupIndex(targetItem)
 					};
-					up.decayValue = 1f;
-					PickupDropletController.CreatePickupDroplet(up, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
+					pickup.decayValue = 1f;
+					PickupDropletController.CreatePickupDroplet(pickup, base.characterBody.corePosition, new Vector3(0f, 5f, 0f), false, false);
 				}
 			}
 		}
