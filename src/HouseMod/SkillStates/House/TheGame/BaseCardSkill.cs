@@ -142,14 +142,14 @@ namespace HouseMod.SkillStates.House.TheGame
 						RecalculateRollSpeed();
 						if(base.characterDirection) base.characterDirection.forward = forwardDirection;//compare with AltDodge
 						if(base.cameraTargetParams) base.cameraTargetParams.fovOverride = Mathf.Lerp(DodgeState.dodgeFOV, 60f, base.fixedAge / hopDuration);
-						Vector3 normalized = (base.transform.position - previousPosition).normalized;
-						if (base.characterMotor && base.characterDirection && normalized != Vector3.zero)
+						Vector3 movedDirection = (base.transform.position - previousPosition).normalized;
+						if (base.characterMotor && base.characterDirection && movedDirection != Vector3.zero)
 						{
-							Vector3 vector = normalized * hopSpeed;
-							float num = Mathf.Max(Vector3.Dot(vector, forwardDirection), 0f);
-							vector = forwardDirection * num;
-							vector.y = 6.5f;
-							base.characterMotor.velocity = vector;
+							Vector3 velocity = movedDirection * hopSpeed;
+							float forwardSpeed = Mathf.Max(Vector3.Dot(velocity, forwardDirection), 0f);
+							velocity = forwardDirection * forwardSpeed;
+							velocity.y = 6.5f;
+							base.characterMotor.velocity = velocity;
 						}
 						previousPosition = base.transform.position;
 					}
