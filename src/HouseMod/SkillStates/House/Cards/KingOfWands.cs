@@ -34,7 +34,7 @@ namespace HouseMod.SkillStates.House.Cards
 
                 healAmount = healAmount / 2;
                 MinionOwnership.MinionGroup minionGroup = MinionOwnership.MinionGroup.FindGroup(base.characterBody.master.netId);
-                if ((object)minionGroup != null && minionGroup.members != null)
+                if (minionGroup != null && minionGroup.members != null)
                 {
                     foreach (MinionOwnership minionOwnership in minionGroup.members)
                     {

@@ -23,7 +23,7 @@ namespace HouseMod.SkillStates.House.Cards
         public override void OnActivate()
         {
             base.OnActivate();
-            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)((float)scaledGold * passiveManager.costScaler)); }
+            if (NetworkServer.active) { characterBody.master.GiveMoney((uint)(scaledGold * passiveManager.costScaler)); }
         }
     }
 }

@@ -215,7 +215,7 @@ namespace HouseMod.SkillStates.House.TheGame
 			if(passiveManager && passiveManager.CardArt == 1) {
 				if(base.isAuthority && this.attack.Fire(null)) {
 					//Grant barrier in proportion to the number of enemies that we hit with attack
-                    base.healthComponent.AddBarrierAuthority(base.healthComponent.fullCombinedHealth * BaseCardSkill.SweepShield * (float)this.attack.ignoredHealthComponentList.Count);
+                    base.healthComponent.AddBarrierAuthority(base.healthComponent.fullCombinedHealth * BaseCardSkill.SweepShield * this.attack.ignoredHealthComponentList.Count);
 					
 				}
 			}
