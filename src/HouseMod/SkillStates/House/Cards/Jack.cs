@@ -54,7 +54,6 @@ namespace HouseMod.SkillStates.House.Cards
             base.FixedUpdate();
             if (isAuthority && isGroundedStart)
             {
-                float num = slideDuration;
                 
                 
 
@@ -65,8 +64,7 @@ namespace HouseMod.SkillStates.House.Cards
                 }
                 if (base.characterMotor)
                 {
-                    float num2 = forwardSpeedCoefficientCurve.Evaluate(fixedAge / num);
-                    base.characterMotor.rootMotion += num2 * moveSpeedStat * this.forwardDirection * Time.fixedDeltaTime;
+                    base.characterMotor.rootMotion += forwardSpeedCoefficientCurve.Evaluate(fixedAge / slideDuration) * moveSpeedStat * this.forwardDirection * Time.fixedDeltaTime;
                 }
                 
             }

@@ -22,10 +22,9 @@ namespace HouseMod.SkillStates.House.Cards
 
             if (isAuthority)
             {
-                int iterations = anteCost;
                 passiveManager.roulletePriorityShot = 4;
 
-                for (int i = 0; i < iterations; i++)
+                for (int i = 0; i < anteCost; i++)
                 {
                     passiveManager.roulleteAmmo[i] = HouseShotDefs.positiveShots[passiveManager.random.Next(HouseShotDefs.positiveShots.Length)];
                 }
