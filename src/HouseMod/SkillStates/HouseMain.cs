@@ -28,13 +28,13 @@ namespace HouseMod.SkillStates
             this.houseController = base.GetComponent<HouseController>();
             localUser = Util.LookUpBodyNetworkUser(characterBody)?.localUser;
 
-            foreach (EntityStateMachine i in base.gameObject.GetComponents<EntityStateMachine>())
+            foreach (EntityStateMachine stateMachine in base.gameObject.GetComponents<EntityStateMachine>())
             {
-                if (i)
+                if (stateMachine)
                 {
-                    if (i.customName == "Weapon")
+                    if (stateMachine.customName == "Weapon")
                     {
-                        weaponStateMachine = i;
+                        weaponStateMachine = stateMachine;
                     }
                 }
             }
@@ -69,10 +69,10 @@ namespace HouseMod.SkillStates
 
             if (animator)
             {
-                float isGrounded = 1f;
+                float inAir = 1f;
                 if (animator.GetBool("isGrounded"))
-                    isGrounded = 0f;
-                animator.SetFloat("inAir", isGrounded);
+                    inAir = 0f;
+                animator.SetFloat("inAir", inAir);
                 animator.SetBool("inCombat", !characterBody.outOfCombat || !characterBody.outOfDanger);
             }
         }
