@@ -429,11 +429,11 @@ namespace HouseMod.SkillStates.House.TheGame
 
         public static int AddCardDef(HouseCard CardDef)
         {
-            int e = cards.Length;
-            Array.Resize(ref cards, e + 1);
-            cards[e] = CardDef;
+            int index = cards.Length;
+            Array.Resize(ref cards, index + 1);
+            cards[index] = CardDef;
 
-            return e;
+            return index;
         }
 
         public static List<HouseDeckDef> houseDecks = new List<HouseDeckDef>();
