@@ -37,7 +37,7 @@ namespace HouseMod.SkillStates.House
                 }
                 else
                 {
-                    newSkill = (BaseShotSkill)Activator.CreateInstance(HouseShotDefs.shots[1].skillstate.GetType());
+                    newSkill = (BaseShotSkill)Activator.CreateInstance(HouseShotDefs.shots[(int)HouseShotDefs.ShotEnum.Standard].skillstate.GetType());
                 }
                 if (newSkill != null)
                 {

@@ -15,7 +15,7 @@ namespace HouseMod.SkillStates.House.Cards
             if (isAuthority)
             {
                 passiveManager.roulleteAmmo = new int[] { 0, 0, 0, 0, 0, 0 };
-                passiveManager.roulletePriorityShot = 8;
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Ace;
 
                 if(characterBody.isPlayerControlled)
                     HouseHUDManager.instance.UpdateAmmo(passiveManager.roulletePriorityShot, passiveManager.roulleteAmmo);

@@ -22,7 +22,7 @@ namespace HouseMod.SkillStates.House.Cards
 
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 4;
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Double;
 
                 for (int i = 0; i < anteCost; i++)
                 {

@@ -19,8 +19,8 @@ namespace HouseMod.SkillStates.House.Cards
 
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 4;
-                for (int i = numberOfBullets; i > 0; i--) { passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = 7; }
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Double;
+                for (int i = numberOfBullets; i > 0; i--) { passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = (int)HouseShotDefs.ShotEnum.Mystery; }
                 passiveManager.Shuffle(passiveManager.roulleteOrder);
 
                 if (characterBody.isPlayerControlled)

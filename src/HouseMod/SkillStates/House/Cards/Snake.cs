@@ -19,11 +19,11 @@ namespace HouseMod.SkillStates.House.Cards
             cardActivationSFX = "HouseCard_SnakeEyes";
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 5; //snake tells you what bullet comes next
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Snake; //snake tells you what bullet comes next
 
                 for (int i = numberOfBullets; i > 0; i--)
                 {
-                    passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = 5;
+                    passiveManager.roulleteAmmo[passiveManager.roulleteOrder[i - 1]] = (int)HouseShotDefs.ShotEnum.Snake;
                 }
                 passiveManager.Shuffle(passiveManager.roulleteOrder);
                 if (base.characterBody.isPlayerControlled)

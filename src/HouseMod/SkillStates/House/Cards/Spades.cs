@@ -17,7 +17,7 @@ namespace HouseMod.SkillStates.House.Cards
 
             if (isAuthority)
             {
-                passiveManager.roulletePriorityShot = 2;
+                passiveManager.roulletePriorityShot = (int)HouseShotDefs.ShotEnum.Piercing;
                 if (characterBody.isPlayerControlled) { HouseHUDManager.instance.UpdateAmmo(passiveManager.roulletePriorityShot, passiveManager.roulleteAmmo); }
             }
         }
