@@ -603,7 +603,7 @@ namespace HouseMod.SkillStates.House
                     inflictor = null,
                     position = Vector3.zero
                 };
-            damageInfo.procChainMask = default(global::RoR2.ProcChainMask);
+            damageInfo.procChainMask = default(ProcChainMask);
             damageInfo.procCoefficient = 0;
            
                 //for all teams
@@ -684,7 +684,7 @@ namespace HouseMod.SkillStates.House
                     inflictor = null,
                     position = Vector3.zero
                 };
-            damageInfo.procChainMask = default(global::RoR2.ProcChainMask);
+            damageInfo.procChainMask = default(ProcChainMask);
             damageInfo.procCoefficient = 0;
             
                 //for all teams
@@ -1218,7 +1218,7 @@ namespace HouseMod.SkillStates.House
                     inflictor = null,
                     position = Vector3.zero
                 };
-                spaceProgramDamageInfo.procChainMask = default(global::RoR2.ProcChainMask);
+                spaceProgramDamageInfo.procChainMask = default(ProcChainMask);
                 spaceProgramDamageInfo.procCoefficient = 0;
 
                 DoEffectToAll(DoSpaceProgram);

@@ -344,7 +344,7 @@ namespace HouseMod.SkillStates.House.Cards
                     break;
                 case 1:
                     body = "LemurianBody";
-                    break;;
+                    break;
                 case 2:
                     body = "HermitCrabBody";
                     break;

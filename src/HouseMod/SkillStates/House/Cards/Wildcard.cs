@@ -473,7 +473,7 @@ namespace HouseMod.SkillStates.House.Cards
             passiveManager.DiscardHand();
             passiveManager.reshuffle();
             passiveManager.gameDeck = newDeck.ToList<int>();
-            passiveManager.NextHand("Default"); ;
+            passiveManager.NextHand("Default");
             EffectManager.SpawnEffect(
                 LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/ShrineUseEffect"),
                 new EffectData()

@@ -23,7 +23,6 @@ namespace HouseMod.SkillStates.House.Shots
         {
             if (isAuthority)
             {
-                Ray aimRay = GetAimRay();
                 AddRecoil(-1f * recoil, -2f * recoil, -0.5f * recoil, 0.5f * recoil);
             }
             if (NetworkServer.active)
