@@ -70,7 +70,7 @@ namespace HouseMod.SkillStates.House
 
         public int GetDifficultyScaledCost(int input)
         {
-            return Mathf.FloorToInt((float)(input * startDifficultyScaledCost));
+            return Mathf.FloorToInt(input * startDifficultyScaledCost);
         }
 
         void Start()
