@@ -203,8 +203,8 @@ namespace HouseMod
                     if (damageInfo.attacker)
                     {
                         CharacterBody body = healthComponent.body;
-                        CharacterBody result = damageInfo.attacker.GetComponent<CharacterBody>();
-                        return result == body && body.bodyIndex == BodyCatalog.FindBodyIndex("ValrodorHouse");
+                        CharacterBody attackerBody = damageInfo.attacker.GetComponent<CharacterBody>();
+                        return attackerBody == body && body.bodyIndex == BodyCatalog.FindBodyIndex("ValrodorHouse");
                     }
                     return false;
                 });
@@ -215,8 +215,8 @@ namespace HouseMod
         {
             orig(self);
             var mainUI = self.mainContainer.transform.Find("MainUIArea");
-            var crosshair = mainUI.transform.Find("SpringCanvas");
-            var rightCluster = crosshair.transform.Find("BottomRightCluster");
+            var springCanvas = mainUI.transform.Find("SpringCanvas");
+            var rightCluster = springCanvas.transform.Find("BottomRightCluster");
             HouseHUDManager.defualtUI = rightCluster;
 
             //creating a copy of the hotbar prefab

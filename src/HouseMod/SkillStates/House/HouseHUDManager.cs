@@ -132,15 +132,15 @@ namespace HouseMod.SkillStates.House
                     }
                 }
 
-                var cooldown2 = Mathf.CeilToInt(passiveManager.characterBody.equipmentSlot.cooldownTimer);
-                HotbarCooldown[4].text = cooldown2 > 0 ? cooldown2.ToString() : "";
+                var equipmentCooldown = Mathf.CeilToInt(passiveManager.characterBody.equipmentSlot.cooldownTimer);
+                HotbarCooldown[4].text = equipmentCooldown > 0 ? equipmentCooldown.ToString() : "";
 
-                var stock2 = passiveManager.characterBody.equipmentSlot.stock;
-                HotbarStocks[4].text = stock2 > 1 ? stock2.ToString() : "";
+                var equipmentStock = passiveManager.characterBody.equipmentSlot.stock;
+                HotbarStocks[4].text = equipmentStock > 1 ? equipmentStock.ToString() : "";
 
                 var equipmentDef = EquipmentCatalog.GetEquipmentDef(passiveManager.characterBody.equipmentSlot.equipmentIndex);
                 HotbarIcons[4].sprite = equipmentDef ? equipmentDef.pickupIconSprite : null;
-                HotbarIcons[4].color = stock2 > 0 && equipmentDef ? Color.white : Color.grey;
+                HotbarIcons[4].color = equipmentStock > 0 && equipmentDef ? Color.white : Color.grey;
                 HotbarTooltips[4].tooltipName = equipmentDef ? equipmentDef.nameToken : "";
                 HotbarTooltips[4].tooltipDescription = equipmentDef ? equipmentDef.descriptionToken : "";
                 HotbarTooltips[4].UpdateCardTooltips();

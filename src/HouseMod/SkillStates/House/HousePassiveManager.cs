@@ -144,13 +144,13 @@ namespace HouseMod.SkillStates.House
         {
             if (roulletePriorityShot != 0)
             {
-                int temp = roulletePriorityShot;
+                int priorityShot = roulletePriorityShot;
                 roulletePriorityShot = 0;
                 if (isAuthority)//UI
                 {
                     HouseHUDManager.instance.UpdateAmmo(roulletePriorityShot, roulleteAmmo);
                 }
-                return (BaseShotSkill)Activator.CreateInstance(HouseShotDefs.shots[temp].skillstate.GetType());
+                return (BaseShotSkill)Activator.CreateInstance(HouseShotDefs.shots[priorityShot].skillstate.GetType());
             }
             else if (roulleteOrderPosition > 5)
             {
