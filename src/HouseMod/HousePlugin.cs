@@ -416,9 +416,7 @@ namespace HouseMod
             orig(self);
             self.gameObject.AddComponent<HouseLoadoutOverview>();
 
-            var prefab = Assets.HouseCSSOverview;
-            var param = self.survivorDescription.transform.parent.parent;
-            var instance = GameObject.Instantiate(prefab, param);
+            var instance = GameObject.Instantiate(Assets.HouseCSSOverview, self.survivorDescription.transform.parent.parent);
 
             var panelparent = self.activeSurvivorInfoPanel.transform;
             var buttonparent = panelparent.Find("SubheaderPanel (Overview, Skills, Loadout)");
