@@ -497,7 +497,7 @@ namespace HouseMod.Modules.Survivors
                     rules[i].localAngles = placementInfos[i].localAngles;
                     rules[i].localScale = placementInfos[i].localScale;
                 }
-                (itemDisplayRules).Add(new ItemDisplayRuleSet.KeyAssetRuleGroup
+                itemDisplayRules.Add(new ItemDisplayRuleSet.KeyAssetRuleGroup
                 {
                     keyAsset = itemDef,
                     displayRuleGroup = new DisplayRuleGroup() { rules = rules }
