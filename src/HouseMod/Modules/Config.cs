@@ -98,7 +98,7 @@ namespace HouseMod.Modules
             ModSettingsManager.AddOption(new SliderOption(hudScale, new SliderConfig { min = 0, max = 10 }));
             ModSettingsManager.AddOption(new SliderOption(hudPositionX, new SliderConfig { min = -1000, max = 0 }));
             ModSettingsManager.AddOption(new SliderOption(hudPositionY, new SliderConfig { min = 0, max = 1000 }));
-            ModSettingsManager.AddOption(new SliderOption(crosshairScale, new SliderConfig { min = -0, max = 10 }));
+            ModSettingsManager.AddOption(new SliderOption(crosshairScale, new SliderConfig { min = 0, max = 10 }));
             ModSettingsManager.AddOption(new SliderOption(crosshairPositionX, new SliderConfig { min = -800, max = 800 }));
             ModSettingsManager.AddOption(new SliderOption(crosshairPositionY, new SliderConfig { min = -500, max = 500 }));
 
