@@ -61,10 +61,12 @@ namespace HouseMod.Tests
         private static CharacterBody SpawnGolems(params Vector3[] places) =>
             places.Select(p => GameHost.SpawnMonster("GolemMaster", p).GetBody()).ToArray().Last();
 
-        /// <summary>House with a cylinder of one shot kind fires once at golems (with a full barrier, so every hit lands on a living body).</summary>
+        /// <summary>House with a cylinder of one shot kind fires once at golems (with a full barrier and no crit, so every hit lands on a living body).</summary>
         private static (CharacterBody house, List<DamageReport> hits) FireShot(int shot, float seconds, params Vector3[] golems)
         {
             var (house, manager) = Start(enemies: 0);
+            house.baseCrit = 0f;
+            house.RecalculateStats();
             foreach (var p in golems) { var golem = SpawnGolems(p).healthComponent; golem.AddBarrier(golem.fullBarrier); }
             manager.roulleteAmmo = Enumerable.Repeat(shot, 6).ToArray();
             return (house, Hits(house, () => { GameHost.Press(house.skillLocator.primary); Engine.Run(seconds); }));
