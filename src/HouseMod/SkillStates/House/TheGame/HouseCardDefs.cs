@@ -7,9 +7,6 @@ using EntityStates;
 using HouseMod.Modules;
 using UnityEngine;
 using HouseMod.SkillStates.House.Shots;
-using System;
-using System.Collections.Generic;
-using UnityEngine;
 
 namespace HouseMod.SkillStates.House.TheGame
 {

@@ -4,7 +4,6 @@ using HouseMod.SkillStates.House.Shots;
 using EntityStates;
 using HouseMod.Modules;
 using UnityEngine;
-using UnityEngine;
 
 namespace HouseMod.SkillStates.House.TheGame
 {
